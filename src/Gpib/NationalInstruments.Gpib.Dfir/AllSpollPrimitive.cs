@@ -1,0 +1,186 @@
+using NationalInstruments.Compiler.SemanticAnalysis;
+using NationalInstruments.CommonModel;
+using NationalInstruments.Compiler;
+using NationalInstruments.Core;
+using NationalInstruments.Dfir;
+using NationalInstruments.Dfir.Plugin;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using NationalInstruments.DataTypes;
+using NationalInstruments.NativeTarget.Compiler.Dfir;
+using NationalInstruments.VI;
+using NationalInstruments.VI.Dfir;
+namespace NationalInstruments.Gpib.Dfir
+{
+    /// <summary>
+    /// Serial polls every device in the address list and returns the serial poll byte of each.
+    /// </summary>
+    public sealed class AllSpollPrimitive : PluginNode
+    {
+        private static readonly int _staticResourceId = 1960;
+        private static readonly List<CommonPluginNodeTerminalInfo> _terminalData = new List<CommonPluginNodeTerminalInfo>
+        {
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "bus",
+                  Direction = Direction.Input,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Int32,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "address list",
+                  Direction = Direction.Input,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Int16Array1D,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "error in",
+                  Direction = Direction.Input,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Error,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "serial poll byte list",
+                  Direction = Direction.Output,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Int16Array1D,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "status",
+                  Direction = Direction.Output,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.BooleanArray1D,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "byte count",
+                  Direction = Direction.Output,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Int32,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "error out",
+                  Direction = Direction.Output,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Error,
+              },
+        };
+
+        private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
+            group: PrimitiveGroup.LVInternal,
+            transformationId: 10,
+            name: "AllSpoll",
+            resourceId: 1960,
+            terminalCount: 7,
+            inputCount: 3,
+            outputCount: 4,
+            helpReferenceId: 4811,
+            transformationSubId: 11,
+            transformationSubIdSecondary: 2,
+            runInUIThread: false,
+            infoList: _terminalData,
+            treatAsImperative: false,
+            cloneVolatile: true,
+            hasImperativeEffect: false);
+
+        private AllSpollPrimitive(Diagram diagram) :
+            base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))
+        {
+        }
+
+        private AllSpollPrimitive(Diagram newParentDiagram, AllSpollPrimitive nodeToCopy, NodeCopyInfo copyInfo) :
+            base(newParentDiagram, nodeToCopy, copyInfo)
+        {
+        }
+
+        /// <summary>
+        /// Create a new AllSpollPrimitive.
+        /// </summary>
+        public static AllSpollPrimitive Create(Diagram diagram)
+        {
+            return new AllSpollPrimitive(diagram);
+        }
+
+        /// <inheritdoc/>
+        public override RuntimeBehaviorFlags RuntimeBehavior
+        {
+            get
+            {
+                return RuntimeBehaviorFlags.Executable | RuntimeBehaviorFlags.Persistent | RuntimeBehaviorFlags.UIIndependent | RuntimeBehaviorFlags.Interactive | RuntimeBehaviorFlags.Timeable | RuntimeBehaviorFlags.RuntimeLocationPreferenceDefault;
+            }
+        }
+
+        /// <inheritdoc/>
+        protected override Node CopyNodeInto(Node newParentNode, NodeCopyInfo copyInfo)
+        {
+            return new AllSpollPrimitive((Diagram)newParentNode, this, copyInfo);
+        }
+
+        public Terminal BusTerminal { get { return Terminals[0]; } }
+        public Terminal AddressListTerminal { get { return Terminals[1]; } }
+        public Terminal ErrorInTerminal { get { return Terminals[2]; } }
+        public Terminal SerialPollByteListTerminal { get { return Terminals[3]; } }
+        public Terminal StatusTerminal { get { return Terminals[4]; } }
+        public Terminal ByteCountTerminal { get { return Terminals[5]; } }
+        public Terminal ErrorOutTerminal { get { return Terminals[6]; } }
+
+        /// <inheritdoc/>
+        public override DecomposeStrategy DecomposeWhen(ISemanticAnalysisTargetInfo targetInfo)
+        {
+            return DecomposeStrategy.CreateLowerLevelNodesInPlace;
+        }
+
+        /// <inheritdoc/>
+        public override Task DecomposeAsync(Diagram diagram, DecompositionTerminalAssociator terminalAssociator, ISemanticAnalysisTargetInfo targetInfo, CompileCancellationToken cancellationToken)
+        {
+            this.CreateLegacyPrimitiveFromPluginPrimitive(diagram, terminalAssociator, TypeSpecificData, _terminalData, ResourceId);
+            return AsyncHelpers.CompletedTask;
+        }
+
+        /// <summary>
+        /// Gets the resource id.
+        /// </summary>
+        public int ResourceId
+        {
+            get { return _staticResourceId; }
+        }
+
+        /// <summary>
+        /// Gets the type specific primitive data.
+        /// </summary>
+        public static TypeSpecificPrimitiveData StaticTypeSpecificData
+        {
+            get { return _primitiveData; }
+        }
+
+        /// <summary>
+        /// Gets the type specific primitive data.
+        /// </summary>
+        public TypeSpecificPrimitiveData TypeSpecificData
+        {
+            get { return StaticTypeSpecificData; }
+        }
+
+        /// <summary>
+        /// Get the property value at the given index.
+        /// </summary>
+        public static CommonPluginNodeTerminalInfo GetStaticTypeSpecificTerminalData(int index)
+        {
+            Verifier.VerifyArgumentInRange(index, _terminalData, "index");
+            return _terminalData[index];
+        }
+
+        /// <summary>
+        /// Get the property value at the given index.
+        /// </summary>
+        public CommonPluginNodeTerminalInfo GetTypeSpecificTerminalData(int index)
+        {
+            return GetStaticTypeSpecificTerminalData(index);
+        }
+    }
+}

@@ -1,0 +1,170 @@
+using NationalInstruments.Compiler.SemanticAnalysis;
+using NationalInstruments.CommonModel;
+using NationalInstruments.Compiler;
+using NationalInstruments.Core;
+using NationalInstruments.Dfir;
+using NationalInstruments.Dfir.Plugin;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using NationalInstruments.DataTypes;
+using NationalInstruments.NativeTarget.Compiler.Dfir;
+using NationalInstruments.VI;
+using NationalInstruments.VI.Dfir;
+namespace NationalInstruments.Gpib.Dfir
+{
+    /// <summary>
+    /// (GPIB only) Performs a parallel poll on the bus and returns the parallel poll byte.
+    /// </summary>
+    public sealed class PPollPrimitive : PluginNode
+    {
+        private static readonly int _staticResourceId = 1969;
+        private static readonly List<CommonPluginNodeTerminalInfo> _terminalData = new List<CommonPluginNodeTerminalInfo>
+        {
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "bus",
+                  Direction = Direction.Input,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Int32,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "error in",
+                  Direction = Direction.Input,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Error,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "parallel poll byte",
+                  Direction = Direction.Output,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Int16,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "status",
+                  Direction = Direction.Output,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.BooleanArray1D,
+              },
+              new CommonPluginNodeTerminalInfo()
+              {
+                  Name = "error out",
+                  Direction = Direction.Output,
+                  Usage = TerminalUsage.Required,
+                  DataType = NITypes.Error,
+              },
+        };
+
+        private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
+            group: PrimitiveGroup.LVInternal,
+            transformationId: 19,
+            name: "PPoll",
+            resourceId: 1969,
+            terminalCount: 5,
+            inputCount: 2,
+            outputCount: 3,
+            helpReferenceId: 4807,
+            transformationSubId: 7,
+            transformationSubIdSecondary: 2,
+            runInUIThread: false,
+            infoList: _terminalData,
+            treatAsImperative: false,
+            cloneVolatile: true,
+            hasImperativeEffect: false);
+
+        private PPollPrimitive(Diagram diagram) :
+            base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))
+        {
+        }
+
+        private PPollPrimitive(Diagram newParentDiagram, PPollPrimitive nodeToCopy, NodeCopyInfo copyInfo) :
+            base(newParentDiagram, nodeToCopy, copyInfo)
+        {
+        }
+
+        /// <summary>
+        /// Create a new PPollPrimitive.
+        /// </summary>
+        public static PPollPrimitive Create(Diagram diagram)
+        {
+            return new PPollPrimitive(diagram);
+        }
+
+        /// <inheritdoc/>
+        public override RuntimeBehaviorFlags RuntimeBehavior
+        {
+            get
+            {
+                return RuntimeBehaviorFlags.Executable | RuntimeBehaviorFlags.Persistent | RuntimeBehaviorFlags.UIIndependent | RuntimeBehaviorFlags.Interactive | RuntimeBehaviorFlags.Timeable | RuntimeBehaviorFlags.RuntimeLocationPreferenceDefault;
+            }
+        }
+
+        /// <inheritdoc/>
+        protected override Node CopyNodeInto(Node newParentNode, NodeCopyInfo copyInfo)
+        {
+            return new PPollPrimitive((Diagram)newParentNode, this, copyInfo);
+        }
+
+        public Terminal BusTerminal { get { return Terminals[0]; } }
+        public Terminal ErrorInTerminal { get { return Terminals[1]; } }
+        public Terminal ParallelPollByteTerminal { get { return Terminals[2]; } }
+        public Terminal StatusTerminal { get { return Terminals[3]; } }
+        public Terminal ErrorOutTerminal { get { return Terminals[4]; } }
+
+        /// <inheritdoc/>
+        public override DecomposeStrategy DecomposeWhen(ISemanticAnalysisTargetInfo targetInfo)
+        {
+            return DecomposeStrategy.CreateLowerLevelNodesInPlace;
+        }
+
+        /// <inheritdoc/>
+        public override Task DecomposeAsync(Diagram diagram, DecompositionTerminalAssociator terminalAssociator, ISemanticAnalysisTargetInfo targetInfo, CompileCancellationToken cancellationToken)
+        {
+            this.CreateLegacyPrimitiveFromPluginPrimitive(diagram, terminalAssociator, TypeSpecificData, _terminalData, ResourceId);
+            return AsyncHelpers.CompletedTask;
+        }
+
+        /// <summary>
+        /// Gets the resource id.
+        /// </summary>
+        public int ResourceId
+        {
+            get { return _staticResourceId; }
+        }
+
+        /// <summary>
+        /// Gets the type specific primitive data.
+        /// </summary>
+        public static TypeSpecificPrimitiveData StaticTypeSpecificData
+        {
+            get { return _primitiveData; }
+        }
+
+        /// <summary>
+        /// Gets the type specific primitive data.
+        /// </summary>
+        public TypeSpecificPrimitiveData TypeSpecificData
+        {
+            get { return StaticTypeSpecificData; }
+        }
+
+        /// <summary>
+        /// Get the property value at the given index.
+        /// </summary>
+        public static CommonPluginNodeTerminalInfo GetStaticTypeSpecificTerminalData(int index)
+        {
+            Verifier.VerifyArgumentInRange(index, _terminalData, "index");
+            return _terminalData[index];
+        }
+
+        /// <summary>
+        /// Get the property value at the given index.
+        /// </summary>
+        public CommonPluginNodeTerminalInfo GetTypeSpecificTerminalData(int index)
+        {
+            return GetStaticTypeSpecificTerminalData(index);
+        }
+    }
+}

@@ -1,0 +1,249 @@
+using NationalInstruments.CommonModel;
+using NationalInstruments.Compiler;
+using NationalInstruments.DataTypes;
+using NationalInstruments.Dfir;
+using NationalInstruments.Dfir.Plugin;
+using NationalInstruments.NativeTarget.Compiler.Dfir;
+using NationalInstruments.SemanticModel;
+using NationalInstruments.VI.Dfir;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Threading.Tasks;
+
+namespace NationalInstruments.Gpib.Dfir
+{
+    /// <summary>
+    /// Represents the DFIR node for the plugin primitive GpibSend.
+    /// </summary>
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public sealed class SendPrimitive : PluginNode
+    {
+        private static readonly int _staticResourceId = 1977;
+        private static readonly List<CommonPluginNodeTerminalInfo> _terminalData = new List<CommonPluginNodeTerminalInfo>
+        {
+            new CommonPluginNodeTerminalInfo
+            {
+                Name= "bus",
+                Direction = Direction.Input,
+                Usage = TerminalUsage.Required,
+                DataType = NITypes.Int32
+            },
+            new CommonPluginNodeTerminalInfo
+            {
+                Name= "address",
+                Direction = Direction.Input,
+                Usage = TerminalUsage.Required,
+                DataType = NITypes.Int16
+            },
+            new CommonPluginNodeTerminalInfo
+            {
+                Name= "mode",
+                Direction = Direction.Input,
+                Usage = TerminalUsage.Required,
+                DataType = NITypes.Int16
+            },
+            new CommonPluginNodeTerminalInfo
+            {
+                Name= "error in",
+                Direction = Direction.Input,
+                Usage = TerminalUsage.Required,
+                DataType = NITypes.Error
+            },
+            new CommonPluginNodeTerminalInfo
+            {
+                Name= "data string",
+                Direction = Direction.Input,
+                Usage = TerminalUsage.Optional,
+                DataType = NITypes.String
+            },
+            new CommonPluginNodeTerminalInfo
+            {
+                Name= "status",
+                Direction = Direction.Output,
+                Usage = TerminalUsage.Required,
+                DataType = NITypes.BooleanArray1D
+            },
+            new CommonPluginNodeTerminalInfo
+            {
+                Name= "byte count",
+                Direction = Direction.Output,
+                Usage = TerminalUsage.Required,
+                DataType = NITypes.Int32
+            },
+            new CommonPluginNodeTerminalInfo
+            {
+                Name= "error out",
+                Direction = Direction.Output,
+                Usage = TerminalUsage.Required,
+                DataType = NITypes.Error
+            }
+        };
+
+        private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
+            PrimitiveGroup.Network,
+            /*NameID*/27,
+            "Send",
+            /*ResourceID*/1977,
+            /*Connector Pane MinTerminalCount*/8,
+            /*Connector Pane MaxTerminalCount*/5,
+            /*Connector Pane HiddenTerminalCount*/3,
+            /*Define Node MenuItemID*/4822,
+            /*DescriptionID*/22,
+            /*density*/0,
+            /*isConfigurable*/false,
+            _terminalData,
+            false,
+            true,
+            false);
+
+        private SendPrimitive(Diagram diagram) : base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))
+        {
+        }
+
+        private SendPrimitive(Diagram newParentDiagram, SendPrimitive nodeToCopy, NodeCopyInfo copyInfo)
+            : base(newParentDiagram, nodeToCopy, copyInfo)
+        {
+        }
+
+        /// <summary>
+        /// Creates a new instance of a SendPrimitive without connecting the terminals.
+        /// </summary>
+        /// <param name="diagram">The target <see cref="Diagram"/></param>
+        /// <returns>SendPrimitive</returns>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public static SendPrimitive Create(Diagram diagram)
+        {
+            return new SendPrimitive(diagram);
+        }
+
+        /// <summary>
+        /// Gets the RuntimeBehaviorFlags indicating the capabilities of the Node.
+        /// </summary>
+        public override RuntimeBehaviorFlags RuntimeBehavior
+        {
+            get
+            {
+                return RuntimeBehaviorFlags.SupportsCompilation
+                     | RuntimeBehaviorFlags.SupportsSimulation
+                     | RuntimeBehaviorFlags.IsDecomposable
+                     | RuntimeBehaviorFlags.RequiresActivationDuringExecutionAnalysis
+                     | RuntimeBehaviorFlags.SupportsLoopActivationFusing
+                    ;
+            }
+        }
+
+        ///<inheritdoc cref="Node.CopyNodeInto"/>
+        protected override Node CopyNodeInto(Node newParentNode, NodeCopyInfo copyInfo)
+        {
+            return new SendPrimitive((Diagram)newParentNode, this, copyInfo);
+        }
+
+        /// <summary>
+        /// Gets the bus <see cref="Terminal"/>.
+        /// </summary>
+        public Terminal BusTerminal { get { return Terminals[0]; } }
+        /// <summary>
+        /// Gets the address <see cref="Terminal"/>.
+        /// </summary>
+        public Terminal AddressTerminal { get { return Terminals[1]; } }
+        /// <summary>
+        /// Gets the mode <see cref="Terminal"/>.
+        /// </summary>
+        public Terminal ModeTerminal { get { return Terminals[2]; } }
+        /// <summary>
+        /// Gets the error in <see cref="Terminal"/>.
+        /// </summary>
+        public Terminal ErrorInTerminal { get { return Terminals[3]; } }
+        /// <summary>
+        /// Gets the data string <see cref="Terminal"/>.
+        /// </summary>
+        public Terminal DataStringTerminal { get { return Terminals[4]; } }
+        /// <summary>
+        /// Gets the status <see cref="Terminal"/>.
+        /// </summary>
+        public Terminal StatusTerminal { get { return Terminals[5]; } }
+        /// <summary>
+        /// Gets the byte count <see cref="Terminal"/>.
+        /// </summary>
+        public Terminal ByteCountTerminal { get { return Terminals[6]; } }
+        /// <summary>
+        /// Gets the error out <see cref="Terminal"/>.
+        /// </summary>
+        public Terminal ErrorOutTerminal { get { return Terminals[7]; } }
+
+        /// <inheritdoc/>
+        public override DecomposeStrategy DecomposeWhen(Compiler.SemanticAnalysis.ISemanticAnalysisTargetInfo targetInfo)
+        {
+            return DecomposeStrategy.OnSimulation;
+        }
+
+        ///<inheritdoc cref="PluginNode.DecomposeAsync"/>
+        public override Task DecomposeAsync(Diagram diagram, DecompositionTerminalAssociator terminalAssociator, Compiler.SemanticAnalysis.ISemanticAnalysisTargetInfo targetInfo, CompileCancellationToken cancellationToken)
+        {
+            this.CreateLegacyPrimitiveFromPluginPrimitive(
+                diagram,
+                terminalAssociator,
+                TypeSpecificData,
+                _terminalData,
+                ResourceId);
+            return Core.AsyncHelpers.CompletedTask;
+        }
+
+        /// <summary>
+        /// Gets the resource ID for the node where the default icon can be found.
+        /// </summary>
+        /// <seealso cref="VI.Dfir.PluginPrimitiveNode.StaticTypeSpecificData"/>
+        /// <seealso cref="VI.Dfir.PluginPrimitiveNode.GetStaticTypeSpecificTerminalData"/>
+        /// <value>
+        /// Resource ID.
+        /// </value>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public int ResourceId
+        {
+            get { return _staticResourceId; }
+        }
+
+        /// <summary>
+        /// Gets the type specific primitive data.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public static TypeSpecificPrimitiveData StaticTypeSpecificData
+        {
+            get { return _primitiveData; }
+        }
+
+        /// <summary>
+        /// Gets the type specific primitive data.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public TypeSpecificPrimitiveData TypeSpecificData
+        {
+            get { return StaticTypeSpecificData; }
+        }
+
+        /// <summary>
+        /// Gets the type specific terminal data.
+        /// </summary>
+        /// <value>
+        /// The static terminal data.
+        /// </value>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public static CommonPluginNodeTerminalInfo GetStaticTypeSpecificTerminalData(int index)
+        {
+            Verifier.VerifyArgumentInRange(index, _terminalData, "index");
+            return _terminalData[index];
+        }
+
+        /// <summary>
+        /// Gets the type specific terminal data.
+        /// </summary>
+        /// <value>
+        /// The terminal data.
+        /// </value>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public CommonPluginNodeTerminalInfo GetTypeSpecificTerminalData(int index)
+        {
+            return GetStaticTypeSpecificTerminalData(index);
+        }
+    }
+}

@@ -1,0 +1,200 @@
+using NationalInstruments.CommonModel;
+using NationalInstruments.Dfir;
+using NationalInstruments.Dfir.Plugin;
+using NationalInstruments.VI.Dfir;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using NationalInstruments.Compiler;
+using NationalInstruments.Compiler.SemanticAnalysis;
+using NationalInstruments.Core;
+using NationalInstruments.NativeTarget.Compiler.Dfir;
+using Diagram = NationalInstruments.Dfir.Diagram;
+using NodeCopyInfo = NationalInstruments.Dfir.NodeCopyInfo;
+
+namespace NationalInstruments.Gpib.Dfir
+{
+	/// <summary>
+	/// Dataflow intermediate representation node of class PPollUnconfigPrimitive.
+	/// </summary>
+	public sealed class PPollUnconfigPrimitive : PluginNode
+	{
+	    /// <summary>
+		/// Initializes a new instance of <see cref="PPollUnconfigPrimitive"/>.
+		/// </summary>
+		/// <param name="diagram">Dfir diagram to contain the node</param>
+		private PPollUnconfigPrimitive(Diagram diagram)
+            : base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))
+		{
+		}
+
+		/// <summary>
+		/// Initializes a new instance of <see cref="PPollUnconfigPrimitive"/>.
+		/// </summary>
+		private PPollUnconfigPrimitive(Diagram newParentDiagram, PPollUnconfigPrimitive nodeToCopy, NodeCopyInfo copyInfo)
+			: base(newParentDiagram, nodeToCopy, copyInfo)
+		{
+		}
+
+		/// <summary>
+		/// Create a new instance of PPollUnconfigPrimitive
+		/// </summary>
+		/// <param name="diagram">Diagram to contain the node</param>
+		/// <returns>New PPollUnconfigPrimitive instance</returns>
+		public static PPollUnconfigPrimitive Create(Diagram diagram)
+		{
+			return new PPollUnconfigPrimitive(diagram);
+		}
+
+		/// <summary>
+		/// Declares the runtime behavior of the PPollUnconfig primitive node.
+		/// </summary>
+		public override RuntimeBehaviorFlags RuntimeBehavior => RuntimeBehaviorFlags.Disableable |
+            RuntimeBehaviorFlags.DisableableDuringEditTimeDeployment |
+            RuntimeBehaviorFlags.DataflowNode |
+            RuntimeBehaviorFlags.MultipleInstancesPerDiagram |
+            RuntimeBehaviorFlags.RunTimeSystemSequence;
+
+	    /// <summary>
+        /// Overrides the Node.CopyNodeInto method and call a PPollUnconfigPrimitive private constructor.
+        /// By default, the copied node will be parented by the target diagram
+        /// </summary>
+        /// <param name="newParentNode">Target node that would hold the newly copied node</param>
+        /// <param name="copyInfo">Describes the info of node being copied from source diagram</param>
+        /// <returns>New PPollUnconfigPrimitive instance</returns>
+        protected override Node CopyNodeInto(Node newParentNode, NodeCopyInfo copyInfo)
+        {
+            return new PPollUnconfigPrimitive((Diagram)newParentNode, this, copyInfo);
+        }
+
+	    /// <summary>
+	    /// Convenience getter for the Error Out Terminal
+	    /// </summary>
+	    public Terminal ErrorOutTerminal => Terminals[0];
+
+	    /// <summary>
+	    /// Convenience getter for the Status Terminal
+	    /// </summary>
+	    public Terminal StatusTerminal => Terminals[1];
+
+	    /// <summary>
+	    /// Convenience getter for the Error In Terminal
+	    /// </summary>
+	    public Terminal ErrorInTerminal => Terminals[2];
+
+	    /// <summary>
+	    /// Convenience getter for the Address List Terminal
+	    /// </summary>
+	    public Terminal AddressListTerminal => Terminals[3];
+
+	    /// <summary>
+	    /// Convenience getter for the Bus Terminal
+	    /// </summary>
+	    public Terminal BusTerminal => Terminals[4];
+
+        /// <summary>
+		/// Determine when the plugin primitive should be decomposed.
+		/// </summary>
+		/// <param name="targetInfo">Provides information about the target performing the decomposition.</param>
+		/// <remarks>Decomposition always occurs at edit time.</remarks>
+		public override DecomposeStrategy DecomposeWhen(ISemanticAnalysisTargetInfo targetInfo)
+        {
+            return DecomposeStrategy.EditTime;
+        }
+
+		/// <summary>
+		/// Decompose the PPoll Unconfigure primitive pre-compile to its associated legacy primitive on the block diagram.
+		/// </summary>
+		/// <param name="diagram">The diagram in which the textual code has to be generated</param>
+		/// <param name="terminalAssociator">DecompositionTerminalAssociator. This is how to map the current primitives Dfir terminals to the newly
+		/// created legacy dfir nodes.</param>
+		/// <param name="targetInfo">This interface has getter methods which can be used to logically describe the platform where the node is being decomposed.</param>
+		/// <param name="cancellationToken">This is implicitly cancelled when a user presses the kill switch.  Code calling into this method should be co-operative 
+		/// when seeing cancellationRequested and throw an exception if performing a long running operation while this call is in progress.</param>
+		public override Task DecomposeAsync(Diagram diagram, DecompositionTerminalAssociator terminalAssociator, ISemanticAnalysisTargetInfo targetInfo,
+			CompileCancellationToken cancellationToken)
+		{
+			this.CreateLegacyPrimitiveFromPluginPrimitive(diagram, terminalAssociator, TypeSpecificData, _terminalData, ResourceId);
+            return AsyncHelpers.CompletedTask;
+        }
+
+	    /// <summary>Gets the Legacy Resource ID for the PPoll Unconfigure primitive.</summary>
+	    public int ResourceId => _staticResourceId;
+
+	    /// <summary>Legacy Resource ID for the PPoll Unconfigure primitive.</summary>
+	    private static readonly int _staticResourceId = 1971;
+
+	    /// <summary>TypeSpecificData defines the palette icon.</summary>
+	    public static TypeSpecificPrimitiveData StaticTypeSpecificData => _primitiveData;
+
+        private static readonly List<CommonPluginNodeTerminalInfo> _terminalData = new List<CommonPluginNodeTerminalInfo>()
+            {
+                new CommonPluginNodeTerminalInfo()
+                {
+                    Name = "error out",
+                    Direction = Direction.Output,
+                    Usage = TerminalUsage.ErrorOut,
+                    DataType = NationalInstruments.DataTypes.NITypes.Error
+                },
+                new CommonPluginNodeTerminalInfo()
+                {
+                    Name = "status",
+                    Direction = Direction.Output,
+                    Usage = TerminalUsage.ErrorOut,
+                    DataType = NationalInstruments.DataTypes.NITypes.BooleanArray1D
+                },
+                new CommonPluginNodeTerminalInfo()
+                {
+                    Name = "error in",
+                    Direction = Direction.Input,
+                    Usage = TerminalUsage.ErrorOut,
+                    DataType = NationalInstruments.DataTypes.NITypes.Error
+                },
+                new CommonPluginNodeTerminalInfo()
+                {
+                    Name = "address list",
+                    Direction = Direction.Input,
+                    Usage = TerminalUsage.ErrorOut,
+                    DataType = NationalInstruments.DataTypes.NITypes.Int16Array1D
+                },
+                new CommonPluginNodeTerminalInfo()
+                {
+                    Name = "bus",
+                    Direction = Direction.Input,
+                    Usage = TerminalUsage.Optional,
+                    DataType = NationalInstruments.DataTypes.NITypes.Int32
+                }
+            };
+
+        private static readonly TypeSpecificPrimitiveData _primitiveData
+           = new TypeSpecificPrimitiveData(PrimitiveGroup.Function,
+                               21,
+                               "PPollUnconfig",
+                               resourceId: 1971,
+                               catpaletteIndex: 5,
+                               cpaletteIndex: 3,
+                               subpaletteIndex: 2,
+                               numberOfHelpTopicId: 4807,
+                               helpTopicIndex: 7,
+                               helpTopicIndex2: 0,
+                               isSideOrientedInLVPrimitivePalette: false,
+                               terminalData: _terminalData,
+                               usesPolymorphicTerminals: false,
+                               resizable: true,
+                               isRuntimeCandidate: false);
+
+		/// <summary>
+		/// Returns the type specific data for this node - the same as the static data.
+		/// </summary>
+		public TypeSpecificPrimitiveData TypeSpecificData => StaticTypeSpecificData;
+
+	    /// <summary>Returns the CommonPluginNodeTerminalInfo for the specified index</summary>
+	    public static CommonPluginNodeTerminalInfo GetStaticTypeSpecificTerminalData(int index)
+	    {
+	        Verifier.VerifyArgumentInRange(index, _terminalData, nameof(index));
+	        return _terminalData[index];
+	    }
+
+	    /// <summary>Returns the CommonPluginNodeTerminalInfo for the specified terminal in this node</summary>
+	    public CommonPluginNodeTerminalInfo GetTypeSpecificTerminalData(int index) => GetStaticTypeSpecificTerminalData(index);
+	}
+}
