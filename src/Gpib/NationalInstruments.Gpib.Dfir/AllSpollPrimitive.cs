@@ -72,21 +72,21 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            group: PrimitiveGroup.LVInternal,
-            transformationId: 10,
-            name: "AllSpoll",
+            primitiveGroup: PrimitiveGroup.LVInternal,
+            tagValue: 10,
+            friendlyName: "AllSpoll",
             resourceId: 1960,
-            terminalCount: 7,
-            inputCount: 3,
-            outputCount: 4,
-            helpReferenceId: 4811,
-            transformationSubId: 11,
-            transformationSubIdSecondary: 2,
-            runInUIThread: false,
-            infoList: _terminalData,
-            treatAsImperative: false,
-            cloneVolatile: true,
-            hasImperativeEffect: false);
+            stringResourceId: 7,
+            descriptionResourceId: 3,
+            iconResourceId: 4,
+            groupIcon32ResourceId: 4811,
+            groupIcon16ResourceId: 11,
+            maxInputHandleCount: 2,
+            hasErrorCase: false,
+            terminals: _terminalData,
+            isDynamic: false,
+            isInterruptible: true,
+            allowMultipleInstancesInReentrantClone: false);
 
         private AllSpollPrimitive(Diagram diagram) :
             base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))

@@ -58,21 +58,21 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            group: PrimitiveGroup.LVInternal,
-            transformationId: 19,
-            name: "PPoll",
+            primitiveGroup: PrimitiveGroup.LVInternal,
+            tagValue: 19,
+            friendlyName: "PPoll",
             resourceId: 1969,
-            terminalCount: 5,
-            inputCount: 2,
-            outputCount: 3,
-            helpReferenceId: 4807,
-            transformationSubId: 7,
-            transformationSubIdSecondary: 2,
-            runInUIThread: false,
-            infoList: _terminalData,
-            treatAsImperative: false,
-            cloneVolatile: true,
-            hasImperativeEffect: false);
+            stringResourceId: 5,
+            descriptionResourceId: 2,
+            iconResourceId: 3,
+            groupIcon32ResourceId: 4807,
+            groupIcon16ResourceId: 7,
+            maxInputHandleCount: 2,
+            hasErrorCase: false,
+            terminals: _terminalData,
+            isDynamic: false,
+            isInterruptible: true,
+            allowMultipleInstancesInReentrantClone: false);
 
         private PPollPrimitive(Diagram diagram) :
             base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))

@@ -12,6 +12,7 @@ using NationalInstruments.DynamicProperties;
 using NationalInstruments.Gpib.Dfir;
 using NationalInstruments.SourceModel;
 using NationalInstruments.SourceModel.Persistence;
+using Node = NationalInstruments.SourceModel.Node;
 
 namespace NationalInstruments.Gpib.SourceModel
 {

@@ -58,21 +58,21 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            group: PrimitiveGroup.LVInternal,
-            transformationId: 13,
-            name: "EnableLocal",
+            primitiveGroup: PrimitiveGroup.LVInternal,
+            tagValue: 13,
+            friendlyName: "EnableLocal",
             resourceId: 1963,
-            terminalCount: 5,
-            inputCount: 3,
-            outputCount: 2,
-            helpReferenceId: 4807,
-            transformationSubId: 7,
-            transformationSubIdSecondary: 0,
-            runInUIThread: false,
-            infoList: _terminalData,
-            treatAsImperative: false,
-            cloneVolatile: true,
-            hasImperativeEffect: false);
+            stringResourceId: 5,
+            descriptionResourceId: 3,
+            iconResourceId: 2,
+            groupIcon32ResourceId: 4807,
+            groupIcon16ResourceId: 7,
+            maxInputHandleCount: 0,
+            hasErrorCase: false,
+            terminals: _terminalData,
+            isDynamic: false,
+            isInterruptible: true,
+            allowMultipleInstancesInReentrantClone: false);
 
         private EnableLocalPrimitive(Diagram diagram) :
             base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))

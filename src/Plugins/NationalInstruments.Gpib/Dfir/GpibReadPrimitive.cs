@@ -240,19 +240,19 @@ namespace NationalInstruments.Gpib.Dfir
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
             primitiveGroup: PrimitiveGroup.Gpib,
-            classIndex: 1,
-            operationName: "Gpib Read",
+            tagValue: 1,
+            friendlyName: "Gpib Read",
             resourceId: _staticResourceId,
-            stringTableIndex: 8,
-            inputCount: 5,
-            outputCount: 3,
-            primitiveId: 4825,
-            source: 25,
-            ianaEncoding: 0,
-            isBreakpointable: false,
-            terminalData: _terminalData,
-            isUsableWhenErrorHandlingSuppressed: false,
-            generateErrorCluster: true,
-            hasSideEffect: false);
+            stringResourceId: 8,
+            descriptionResourceId: 5,
+            iconResourceId: 3,
+            groupIcon32ResourceId: 4825,
+            groupIcon16ResourceId: 25,
+            maxInputHandleCount: 0,
+            hasErrorCase: false,
+            terminals: _terminalData,
+            isDynamic: false,
+            isInterruptible: true,
+            allowMultipleInstancesInReentrantClone: false);
     }
 }

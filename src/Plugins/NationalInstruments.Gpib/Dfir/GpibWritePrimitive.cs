@@ -227,19 +227,19 @@ namespace NationalInstruments.Gpib.Dfir
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
             primitiveGroup: PrimitiveGroup.Gpib,
-            classIndex: 0,
-            operationName: "Gpib Write",
+            tagValue: 0,
+            friendlyName: "Gpib Write",
             resourceId: _staticResourceId,
-            stringTableIndex: 7,
-            inputCount: 5,
-            outputCount: 2,
-            primitiveId: 4824,
-            source: 24,
-            ianaEncoding: 0,
-            isBreakpointable: false,
-            terminalData: _terminalData,
-            isUsableWhenErrorHandlingSuppressed: false,
-            generateErrorCluster: true,
-            hasSideEffect: false);
+            stringResourceId: 7,
+            descriptionResourceId: 5,
+            iconResourceId: 2,
+            groupIcon32ResourceId: 4824,
+            groupIcon16ResourceId: 24,
+            maxInputHandleCount: 0,
+            hasErrorCase: false,
+            terminals: _terminalData,
+            isDynamic: false,
+            isInterruptible: true,
+            allowMultipleInstancesInReentrantClone: false);
     }
 }

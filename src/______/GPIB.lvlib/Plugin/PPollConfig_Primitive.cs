@@ -194,17 +194,17 @@ namespace NationalInstruments.Gpib.Dfir
                                20,
                                "PPollConfig",
                                resourceId: 1970,
-                               catpaletteIndex: 7,
-                               cpaletteIndex: 5,
-                               subpaletteIndex: 2,
-                               numberOfHelpTopicId: 4828,
-                               helpTopicIndex: 28,
-                               helpTopicIndex2: 0,
-                               isSideOrientedInLVPrimitivePalette: false,
-                               terminalData: _terminalData,
-                               usesPolymorphicTerminals: false,
-                               resizable: true,
-                               isRuntimeCandidate: false);
+                               stringResourceId: 7,
+                               descriptionResourceId: 5,
+                               iconResourceId: 2,
+                               groupIcon32ResourceId: 4828,
+                               groupIcon16ResourceId: 28,
+                               maxInputHandleCount: 0,
+                               hasErrorCase: false,
+                               terminals: _terminalData,
+                               isDynamic: false,
+                               isInterruptible: true,
+                               allowMultipleInstancesInReentrantClone: false);
 
 		/// <summary>
 		/// Returns the type specific data for this node - the same as the static data.

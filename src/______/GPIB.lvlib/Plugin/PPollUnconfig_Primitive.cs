@@ -170,17 +170,17 @@ namespace NationalInstruments.Gpib.Dfir
                                21,
                                "PPollUnconfig",
                                resourceId: 1971,
-                               catpaletteIndex: 5,
-                               cpaletteIndex: 3,
-                               subpaletteIndex: 2,
-                               numberOfHelpTopicId: 4807,
-                               helpTopicIndex: 7,
-                               helpTopicIndex2: 0,
-                               isSideOrientedInLVPrimitivePalette: false,
-                               terminalData: _terminalData,
-                               usesPolymorphicTerminals: false,
-                               resizable: true,
-                               isRuntimeCandidate: false);
+                               stringResourceId: 5,
+                               descriptionResourceId: 3,
+                               iconResourceId: 2,
+                               groupIcon32ResourceId: 4807,
+                               groupIcon16ResourceId: 7,
+                               maxInputHandleCount: 0,
+                               hasErrorCase: false,
+                               terminals: _terminalData,
+                               isDynamic: false,
+                               isInterruptible: true,
+                               allowMultipleInstancesInReentrantClone: false);
 
 		/// <summary>
 		/// Returns the type specific data for this node - the same as the static data.

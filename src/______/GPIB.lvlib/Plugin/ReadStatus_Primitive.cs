@@ -182,17 +182,17 @@ namespace NationalInstruments.Gpib.Dfir
                                23,
                                "ReadStatus",
 							   resourceId: 1973,
-                               catpaletteIndex: 6,
-                               cpaletteIndex: 3,
-                               subpaletteIndex: 3,
-                               numberOfHelpTopicId: 4810,
-                               helpTopicIndex: 10,
-                               helpTopicIndex2: 0,
-                               isSideOrientedInLVPrimitivePalette: false,
-                               terminalData: _terminalData,
-                               usesPolymorphicTerminals: false,
-                               resizable: true,
-                               isRuntimeCandidate: false);
+                               stringResourceId: 6,
+                               descriptionResourceId: 3,
+                               iconResourceId: 3,
+                               groupIcon32ResourceId: 4810,
+                               groupIcon16ResourceId: 10,
+                               maxInputHandleCount: 0,
+                               hasErrorCase: false,
+                               terminals: _terminalData,
+                               isDynamic: false,
+                               isInterruptible: true,
+                               allowMultipleInstancesInReentrantClone: false);
 
 		/// <summary>
 		/// Returns the type specific data for this node - the same as the static data.

@@ -86,7 +86,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		{
 			if (hints.HasTemplateHint())
 			{
-				if (Template == ViewElementTemplate.None)
+				if (Template == ViewElementTemplate.Icon)
 				{
 					SetIconViewGeometry();
 				}

@@ -87,7 +87,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		{
 			if (hints.HasTemplateHint())
 			{
-				if (Template == ViewElementTemplate.None)
+				if (Template == ViewElementTemplate.Icon)
 				{
 					SetIconViewGeometry();
 				}

@@ -1,0 +1,103 @@
+using System.Linq;
+using System.Collections.Generic;
+using System.Xml.Linq;
+using NationalInstruments.CommonModel;
+using NationalInstruments.Core;
+using NationalInstruments.DynamicProperties;
+using NationalInstruments.SourceModel;
+using NationalInstruments.SourceModel.Persistence;
+using NationalInstruments.Dfir.Plugin;
+using NationalInstruments.Compiler;
+
+namespace NationalInstruments.Gpib.SourceModel
+{
+    /// <summary>
+    /// Waits for the GPIB device to assert RQS.
+    /// </summary>
+    public class WaitForGpibRqs : Node, IDfirBuilderNodeProvider
+    {
+        public static readonly PropertySymbol NodeTerminalsPropertySymbol = ExposeFixedNodeTerminalsProperty<WaitForGpibRqs>(PropertySerializers.NodeTerminalsConnectedFixedReferenceSerializer);
+
+        /// <summary>
+        /// This is the Xml name for this element used for serialization.
+        /// </summary>
+        public const string ElementName = "WaitForGpibRqs";
+
+        private readonly FiveItemReadOnlyList<Element> _terminals;
+
+        /// <summary>
+        /// Initializes a new instance of WaitForGpibRqs.
+        /// </summary>
+        protected WaitForGpibRqs()
+        {
+            _terminals = new FiveItemReadOnlyList<Element>(
+                new NodeTerminal(Direction.Output, NationalInstruments.DataTypes.NITypes.Error, "error out"),
+                new NodeTerminal(Direction.Output, NationalInstruments.DataTypes.NITypes.Int16, "poll response byte"),
+                new NodeTerminal(Direction.Input, NationalInstruments.DataTypes.NITypes.Error, "error in"),
+                new NodeTerminal(Direction.Input, NationalInstruments.DataTypes.NITypes.Int32, "timeout ms (488.2 global)"),
+                new NodeTerminal(Direction.Input, NationalInstruments.DataTypes.NITypes.String, "address string")
+            );
+            SetIconViewGeometry();
+        }
+
+        /// <inheritdoc />
+        // Components for subelements of this element to show in trees
+        public override IEnumerable<Element> Components => _terminals;
+
+        /// <inheritdoc />
+        public override XName XmlElementName => XName.Get(ElementName, "http://www.ni.com/Gpib");
+
+        /// <summary>
+        /// This is the element create factory method.
+        /// </summary>
+        [XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+        static public WaitForGpibRqs Create(IElementCreateInfo elementCreateInfo)
+        {
+            var element = new WaitForGpibRqs();
+            element.Initialize(elementCreateInfo ?? ElementCreateInfo.ForNew);
+            return element;
+        }
+
+        /// <inheritdoc />
+        public override void EnsureView(EnsureViewHints hints)
+        {
+            if (hints.HasTemplateHint())
+            {
+                if(Template == ViewElementTemplate.Icon)
+                {
+                    SetIconViewGeometry();
+                }
+                else
+                {
+                    ArrangeListView();
+                }
+            }
+            else if(hints.HasBoundsHint())
+            {
+                ArrangeListViewOutputs();
+            }
+        }
+
+        /// <summary>
+        /// Update the Terminals positions, and the Node Bounds for Icon View
+        /// </summary>
+        private void SetIconViewGeometry()
+        {
+            Bounds = new SMRect(Left, Top, 40, 40);
+            NodeTerminal[] terminals = _terminals.OfType<NodeTerminal>().ToArray();
+            terminals[0].Hotspot = new SMPoint(40,35);
+            terminals[1].Hotspot = new SMPoint(40,5);
+            terminals[2].Hotspot = new SMPoint(0,35);
+            terminals[3].Hotspot = new SMPoint(0,20);
+            terminals[4].Hotspot = new SMPoint(0,5);
+        }
+
+        /// <summary>
+        /// Node DFIR build method
+        /// </summary>
+        public NationalInstruments.Dfir.Node BuildDfirNode(PluginNodeTerminalInfo terminalInfo, IPluginNodeDfirBuilderHelper helper)
+        {
+            return NationalInstruments.Gpib.Dfir.WaitForGpibRqsPrimitive.Create(null);
+        }
+    }
+}

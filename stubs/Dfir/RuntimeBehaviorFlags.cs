@@ -1,0 +1,72 @@
+// Stand-in for LabVIEW NXG's SDK (the host), written from the plug-in's own calls.
+using System;
+
+namespace NationalInstruments.Dfir
+{
+    /// <summary>What the runtime may expect of a node: every flag that the plug-in names.</summary>
+    [Flags]
+#pragma warning disable CS1591
+    public enum RuntimeBehaviorFlags : ulong
+    {
+        None = 0,
+        AllowInlineAndSplice = 1UL << 0,
+        AllowInlineEliminateStaticUsesOf = 1UL << 1,
+        AllowModularization = 1UL << 2,
+        Atomic = 1UL << 3,
+        CanHaltWhenExecuted = 1UL << 4,
+        CanJitEmit = 1UL << 5,
+        CanRequestUIThread = 1UL << 6,
+        CanScalarize = 1UL << 7,
+        CanThrowSoftware = 1UL << 8,
+        CanTrackDataAccess = 1UL << 9,
+        CanUseDebugger = 1UL << 10,
+        ClearsThreadExecutionContext = 1UL << 11,
+        ConsumesRuntimeArguments = 1UL << 12,
+        DataflowNode = 1UL << 13,
+        DecomposeToAST = 1UL << 14,
+        DestructorInvsariantMask = 1UL << 15,
+        DimmedWithoutConnection = 1UL << 16,
+        Disableable = 1UL << 17,
+        DisableableDuringEditTimeDeployment = 1UL << 18,
+        Enabled = 1UL << 19,
+        ErrorSource = 1UL << 20,
+        Executable = 1UL << 21,
+        ExitsOnInvalidHandle = 1UL << 22,
+        HasErrorInput = 1UL << 23,
+        HasInterruptionStates = 1UL << 24,
+        HasResourceDependency = 1UL << 25,
+        HasSideEffects = 1UL << 26,
+        HasStatusOutput = 1UL << 27,
+        HasSuspensionStates = 1UL << 28,
+        HasSynchronization = 1UL << 29,
+        HoistEligible = 1UL << 30,
+        InitiatesExecutionFromDataWhenUnsuspended = 1UL << 31,
+        Interactive = 1UL << 32,
+        InvariantMask = 1UL << 33,
+        IsClusterFriendly = 1UL << 34,
+        IsDecomposable = 1UL << 35,
+        IsNotArrayFriendly = 1UL << 36,
+        LoopRelated = 1UL << 37,
+        ModifiesData = 1UL << 38,
+        MultipleInstancesPerDiagram = 1UL << 39,
+        ObservesData = 1UL << 40,
+        ParallelMask = 1UL << 41,
+        PerformsIO = 1UL << 42,
+        Persistent = 1UL << 43,
+        ProducesRuntimeResults = 1UL << 44,
+        ReferenceStatus = 1UL << 45,
+        ReportsStatus = 1UL << 46,
+        RequiresActivationDuringExecutionAnalysis = 1UL << 47,
+        ResumesExecutionAfterCompletion = 1UL << 48,
+        RunTimeSystemSequence = 1UL << 49,
+        RunsOnExecutionSystem = 1UL << 50,
+        RuntimeLocationPreferenceDefault = 1UL << 51,
+        SupportsCompilation = 1UL << 52,
+        SupportsLoopActivationFusing = 1UL << 53,
+        SupportsSimulation = 1UL << 54,
+        SuspendsExecution = 1UL << 55,
+        Timeable = 1UL << 56,
+        UIIndependent = 1UL << 57,
+    }
+#pragma warning restore CS1591
+}

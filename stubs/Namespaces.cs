@@ -1,0 +1,26 @@
+// Stand-in for LabVIEW NXG's SDK (the host): namespaces that the plug-in imports and takes no type from.
+namespace NationalInstruments.BlockDiagram { internal static class NamespaceMarker { } }
+namespace NationalInstruments.BlockDiagram.Design { internal static class NamespaceMarker { } }
+namespace NationalInstruments.Compiler.Diagnostics { internal static class NamespaceMarker { } }
+namespace NationalInstruments.Controls { internal static class NamespaceMarker { } }
+namespace NationalInstruments.Controls.VisualElements { internal static class NamespaceMarker { } }
+namespace NationalInstruments.Core.ProductNaming { internal static class NamespaceMarker { } }
+namespace NationalInstruments.DFIR.Design { internal static class NamespaceMarker { } }
+namespace NationalInstruments.Dfir.ExecutionAnalysis { internal static class NamespaceMarker { } }
+namespace NationalInstruments.DiagramAlgorithms { internal static class NamespaceMarker { } }
+namespace NationalInstruments.Editing { internal static class NamespaceMarker { } }
+namespace NationalInstruments.Linq { internal static class NamespaceMarker { } }
+namespace NationalInstruments.Models { internal static class NamespaceMarker { } }
+namespace NationalInstruments.NETModel { internal static class NamespaceMarker { } }
+namespace NationalInstruments.ObjectModel { internal static class NamespaceMarker { } }
+namespace NationalInstruments.Restricted { internal static class NamespaceMarker { } }
+namespace NationalInstruments.SemanticModel { internal static class NamespaceMarker { } }
+namespace NationalInstruments.SourceModel.Editing { internal static class NamespaceMarker { } }
+namespace NationalInstruments.SourceModel.References { internal static class NamespaceMarker { } }
+namespace NationalInstruments.UI { internal static class NamespaceMarker { } }
+namespace NationalInstruments.VI { internal static class NamespaceMarker { } }
+namespace NationalInstruments.VI.Dfir.Plugin { internal static class NamespaceMarker { } }
+namespace NationalInstruments.VI.FrontPanelModel { internal static class NamespaceMarker { } }
+namespace NationalInstruments.VI.ObjectModel { internal static class NamespaceMarker { } }
+namespace NationalInstruments.VI.Semantics.Dfir { internal static class NamespaceMarker { } }
+namespace NationalInstruments.VI.UIModel { internal static class NamespaceMarker { } }
