@@ -11,9 +11,6 @@ namespace NationalInstruments.Design
     {
         private Dictionary<Type, Func<Element, NodeViewModel>> _factories;
 
-        /// <summary>Gets the model types that have a view model.</summary>
-        public IEnumerable<Type> SupportedModelTypes => Factories.Keys;
-
         private Dictionary<Type, Func<Element, NodeViewModel>> Factories
         {
             get

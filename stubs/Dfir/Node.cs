@@ -36,7 +36,7 @@ namespace NationalInstruments.Dfir
         /// <summary>Adds a terminal at the end of the node's terminals.</summary>
         protected Terminal AddTerminal(string name, CommonModel.Direction direction, DataTypes.NIType dataType)
         {
-            var terminal = new Terminal(this, _terminals.Count, name, direction, dataType);
+            var terminal = new Terminal(name, direction, dataType);
             _terminals.Add(terminal);
             return terminal;
         }

@@ -7,20 +7,12 @@ namespace NationalInstruments.Dfir
     /// <summary>A terminal of a DFIR node.</summary>
     public sealed class Terminal
     {
-        internal Terminal(Node parentNode, int index, string name, Direction direction, NIType dataType)
+        internal Terminal(string name, Direction direction, NIType dataType)
         {
-            ParentNode = parentNode;
-            Index = index;
             Name = name;
             Direction = direction;
             DataType = dataType;
         }
-
-        /// <summary>Gets the node that owns the terminal.</summary>
-        public Node ParentNode { get; }
-
-        /// <summary>Gets the terminal's index on its node.</summary>
-        public int Index { get; }
 
         /// <summary>Gets the terminal's name.</summary>
         public string Name { get; }

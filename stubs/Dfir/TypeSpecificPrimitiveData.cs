@@ -48,7 +48,6 @@ namespace NationalInstruments.Dfir
             PrimitiveGroup = primitiveGroup;
             FriendlyName = friendlyName;
             ResourceId = resourceId;
-            Terminals = terminals;
         }
 
         /// <summary>Creates the data, with a functionality implementation in place of the input handle count.</summary>
@@ -82,8 +81,5 @@ namespace NationalInstruments.Dfir
 
         /// <summary>Gets the primitive's resource id.</summary>
         public int ResourceId { get; }
-
-        /// <summary>Gets the primitive's terminals.</summary>
-        public IReadOnlyList<CommonPluginNodeTerminalInfo> Terminals { get; }
     }
 }

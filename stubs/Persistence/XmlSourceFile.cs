@@ -46,11 +46,8 @@ namespace NationalInstruments.SourceModel.Persistence
             }
         }
 
-        /// <summary>Gets the XML names that a factory serves.</summary>
-        public IEnumerable<XName> ElementNames => _factories.Keys;
-
         /// <summary>Creates a new element with the factory registered for <paramref name="name"/>.</summary>
-        public Element CreateElement(XName name, IElementCreateInfo createInfo)
+        private Element CreateElement(XName name, IElementCreateInfo createInfo)
         {
             if (!_factories.TryGetValue(name, out var factory))
             {

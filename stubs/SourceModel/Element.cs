@@ -26,9 +26,6 @@ namespace NationalInstruments.SourceModel
         /// <summary>Gets the element that owns this one, if any.</summary>
         public Element Owner { get; internal set; }
 
-        /// <summary>Gets whether the element was created for a new document or parsed from a file.</summary>
-        public IElementCreateInfo CreateInfo { get; private set; }
-
         /// <summary>Gets the transaction manager of the document that holds the element.</summary>
         public virtual TransactionManager TransactionManager => Owner?.TransactionManager ?? (_transactionManager ??= new TransactionManager());
 
@@ -68,7 +65,6 @@ namespace NationalInstruments.SourceModel
         /// <summary>Finishes creating the element; owned components learn their owner and index.</summary>
         protected void Initialize(IElementCreateInfo elementCreateInfo)
         {
-            CreateInfo = elementCreateInfo;
             int index = 0;
             foreach (var component in Components)
             {

@@ -11,17 +11,13 @@ namespace NationalInstruments.DynamicProperties
     {
         private static readonly Dictionary<Type, List<PropertySymbol>> _symbols = new Dictionary<Type, List<PropertySymbol>>();
 
-        private PropertySymbol(Type ownerType, string name, Type valueType, Func<object, object> getter, Action<object, object> setter)
+        private PropertySymbol(string name, Type valueType, Func<object, object> getter, Action<object, object> setter)
         {
-            OwnerType = ownerType;
             Name = name;
             ValueType = valueType;
             Getter = getter;
             Setter = setter;
         }
-
-        /// <summary>Gets the type that exposes the property.</summary>
-        public Type OwnerType { get; }
 
         /// <summary>Gets the property's name.</summary>
         public string Name { get; }
@@ -35,7 +31,7 @@ namespace NationalInstruments.DynamicProperties
 
         internal static PropertySymbol Register(Type ownerType, string name, Type valueType, Func<object, object> getter, Action<object, object> setter)
         {
-            var symbol = new PropertySymbol(ownerType, name, valueType, getter, setter);
+            var symbol = new PropertySymbol(name, valueType, getter, setter);
             lock (_symbols)
             {
                 if (!_symbols.TryGetValue(ownerType, out var list))

@@ -33,7 +33,7 @@ namespace NationalInstruments.SourceModel
         /// <summary>Begins a transaction.</summary>
         public Transaction BeginTransaction(string name, TransactionPurpose purpose)
         {
-            var transaction = new Transaction(this, name, purpose, _open);
+            var transaction = new Transaction(this, _open);
             _open ??= transaction;
             return transaction;
         }
@@ -57,19 +57,11 @@ namespace NationalInstruments.SourceModel
         private readonly TransactionManager _manager;
         private readonly Transaction _outer;
 
-        internal Transaction(TransactionManager manager, string name, TransactionPurpose purpose, Transaction outer)
+        internal Transaction(TransactionManager manager, Transaction outer)
         {
             _manager = manager;
             _outer = outer;
-            Name = name;
-            Purpose = purpose;
         }
-
-        /// <summary>Gets the transaction's name.</summary>
-        public string Name { get; }
-
-        /// <summary>Gets why the transaction is made.</summary>
-        public TransactionPurpose Purpose { get; }
 
         /// <summary>Gets the changes of the transaction.</summary>
         public List<TransactionItem> Items { get; } = new List<TransactionItem>();

@@ -46,25 +46,19 @@ namespace NationalInstruments.SourceModel
     /// <summary>How an element is being created.</summary>
     public interface IElementCreateInfo
     {
-        /// <summary>Gets whether the element is being parsed from a file.</summary>
-        bool ForParse { get; }
     }
 
     /// <summary>The ways an element is created.</summary>
     public sealed class ElementCreateInfo : IElementCreateInfo
     {
-        private ElementCreateInfo(bool forParse)
+        private ElementCreateInfo()
         {
-            ForParse = forParse;
         }
 
         /// <summary>Gets the information for a new element.</summary>
-        public static ElementCreateInfo ForNew { get; } = new ElementCreateInfo(false);
+        public static ElementCreateInfo ForNew { get; } = new ElementCreateInfo();
 
         /// <summary>Gets the information for an element parsed from a file.</summary>
-        public static ElementCreateInfo ForParsing { get; } = new ElementCreateInfo(true);
-
-        /// <inheritdoc />
-        public bool ForParse { get; }
+        public static ElementCreateInfo ForParsing { get; } = new ElementCreateInfo();
     }
 }
