@@ -9,6 +9,7 @@ using NationalInstruments.Composition;
 using NationalInstruments.Compiler;
 using NationalInstruments.Core;
 using NationalInstruments.Design;
+using NationalInstruments.Gpib.Design;
 using NationalInstruments.Shell;
 using NationalInstruments.SourceModel;
 using NationalInstruments.VI.Design;
@@ -39,7 +40,7 @@ var site = new DocumentEditSite(vi, host);
 string mode = args.Contains("--sync") ? "IoMode_Sync_Name" : args.Contains("--async") ? "IoMode_Async_Name" : null;
 if (mode != null)
 {
-    site.Selection = viewModels.Where(vm => vm.GetType().GetProperty("AsyncIo") != null).ToList();
+    site.Selection = viewModels.Where(vm => vm is GpibReadViewModel || vm is GpibWriteViewModel).ToList();
     site.ExecuteSelectionCommand(strings.GetString(mode));
     Console.WriteLine($"Executed {strings.GetString(mode)} on {site.Selection.Count} nodes.");
 }
