@@ -1,6 +1,7 @@
 // The host's part: composes the GPIB plug-in, opens a VI file, shows and compiles its nodes, and saves it.
 // Usage: dotnet run --project example -- <vi-file> [--sync | --async] [--out <vi-file>]
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -41,8 +42,10 @@ string mode = args.Contains("--sync") ? "IoMode_Sync_Name" : args.Contains("--as
 if (mode != null)
 {
     site.Selection = viewModels.Where(vm => vm is GpibReadViewModel || vm is GpibWriteViewModel).ToList();
+    var raised = new List<string>();
+    viewModels.ForEach(vm => vm.PropertyChanged += (sender, e) => { if (e.PropertyName == "AsyncIo") raised.Add(sender.GetType().Name); });
     site.ExecuteSelectionCommand(strings.GetString(mode));
-    Console.WriteLine($"Executed {strings.GetString(mode)} on {site.Selection.Count} nodes.");
+    Console.WriteLine($"Executed {strings.GetString(mode)} on {site.Selection.Count} nodes; \"AsyncIo\" raised by: {(raised.Count > 0 ? string.Join(", ", raised) : "none")}");
 }
 
 Console.WriteLine($"{strings.GetString("IoMode_Command_Name")} labels: {strings.GetString("IoMode_Async_Name")}, {strings.GetString("IoMode_Sync_Name")}");
@@ -56,13 +59,14 @@ foreach (var viewModel in viewModels)
         string unwired = terminal.Direction == NationalInstruments.CommonModel.Direction.Input ? $" = {Show(node.GetDefaultValueForTerminal(terminal))}" : string.Empty;
         Console.WriteLine($"    {terminal.Direction,-6} {terminal.Name} at {terminal.Hotspot}{unwired}");
     }
+    var pane = new CommandPresentationContext();
+    viewModel.CreateCommandContent(pane);
+    ShowContent(pane.Root, "    ", viewModel);
     var menu = new CreateContextMenuRoutedEventArgs(viewModel);
     viewModel.CreateContextMenu(menu);
-    foreach (var command in menu.Commands.OfType<ShellSelectionRelayCommand>())
+    if (menu.Commands.Count > 0)
     {
-        var parameter = new CheckableCommandParameter();
-        command.CanExecute(parameter, new IViewModel[] { viewModel }, host, site);
-        Console.WriteLine($"    command {command.LabelTitle}: checked {parameter.IsChecked}");
+        Console.WriteLine($"    context menu: {string.Join(", ", menu.Commands.Select(c => c.LabelTitle))}");
     }
     var compiled = DfirCompiler.Compile(node);
     var legacy = compiled.LegacyPrimitive;
@@ -77,6 +81,25 @@ if (outIndex >= 0 && outIndex + 1 < args.Length)
     Console.WriteLine($"Saved {args[outIndex + 1]}");
 }
 return 0;
+
+// Prints the command content as the host lays it out: the configuration pane, its groups and their commands checked on the node.
+void ShowContent(CommandContent content, string indent, IViewModel viewModel)
+{
+    foreach (var child in content.Children)
+    {
+        if (child.Command is ShellSelectionRelayCommand command)
+        {
+            var parameter = new CheckableCommandParameter();
+            command.CanExecute(parameter, new[] { viewModel }, host, site);
+            Console.WriteLine($"{indent}command {command.LabelTitle}: checked {parameter.IsChecked}");
+        }
+        else
+        {
+            Console.WriteLine(indent + (child.Command == null ? "configuration pane" : $"group {child.Command.LabelTitle}") + (child.Layout != null ? " (radio group)" : string.Empty));
+        }
+        ShowContent(child, indent + "  ", viewModel);
+    }
+}
 
 static string Show(object value) => value switch
 {
