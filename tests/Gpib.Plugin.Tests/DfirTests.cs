@@ -57,6 +57,19 @@ namespace Gpib.Plugin.Tests
         }
 
         [Fact]
+        public void BusPrimitives_AreSideEffectingAndNeitherHoistedNorInvariant()
+        {
+            var diagram = new Diagram();
+            PluginNode[] primitives = { GpibWaitPrimitive.Create(diagram), GpibStatusPrimitive.Create(diagram), GpibMiscPrimitive.Create(diagram), GpibInitializationPrimitive.Create(diagram) };
+            foreach (var primitive in primitives)
+            {
+                Assert.True(primitive.RuntimeBehavior.HasFlag(RuntimeBehaviorFlags.HasSideEffects | RuntimeBehaviorFlags.HasErrorInput));
+                Assert.False(primitive.RuntimeBehavior.HasFlag(RuntimeBehaviorFlags.HoistEligible));
+                Assert.False(primitive.RuntimeBehavior.HasFlag(RuntimeBehaviorFlags.InvariantMask));
+            }
+        }
+
+        [Fact]
         public void TerminalData_OutsideTheListIsRefused()
         {
             Assert.Equal("error out", GpibClearPrimitive.GetStaticTypeSpecificTerminalData(0).Name);
