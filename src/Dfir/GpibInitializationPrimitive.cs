@@ -32,7 +32,7 @@ namespace NationalInstruments.Gpib.Dfir
         
         public override RuntimeBehaviorFlags RuntimeBehavior
         {
-            get { return RuntimeBehaviorFlags.ParallelMask | RuntimeBehaviorFlags.LoopRelated | RuntimeBehaviorFlags.HasSideEffects | RuntimeBehaviorFlags.HasErrorInput | RuntimeBehaviorFlags.ReferenceStatus | RuntimeBehaviorFlags.DestructorInvsariantMask; }
+            get { return RuntimeBehaviorFlags.ParallelMask | RuntimeBehaviorFlags.LoopRelated | RuntimeBehaviorFlags.HasSideEffects | RuntimeBehaviorFlags.HasErrorInput | RuntimeBehaviorFlags.ReferenceStatus | RuntimeBehaviorFlags.DestructorInvariantMask; }
         }
 
         protected override Node CopyNodeInto(Node newParentNode, NodeCopyInfo copyInfo)

@@ -24,7 +24,7 @@ namespace NationalInstruments.Dfir
         ConsumesRuntimeArguments = 1UL << 12,
         DataflowNode = 1UL << 13,
         DecomposeToAST = 1UL << 14,
-        DestructorInvsariantMask = 1UL << 15,
+        DestructorInvariantMask = 1UL << 15,
         DimmedWithoutConnection = 1UL << 16,
         Disableable = 1UL << 17,
         DisableableDuringEditTimeDeployment = 1UL << 18,
