@@ -38,7 +38,7 @@ namespace NationalInstruments.Gpib.Design
         /// <typeparam name="T">The view model type.</typeparam>
         /// <param name="selection">The current selection.</param>
         /// <param name="setterAction">A lambda that sets the AsyncIo property to either true or false.</param>
-        internal static void SetAsyncIoModeHelper<T>(IEnumerable<IViewModel> selection, Action<T> setterAction)
+        internal static void SetIoModeHelper<T>(IEnumerable<IViewModel> selection, Action<T> setterAction)
             where T : NodeViewModel
         {
             List<T> vmsToExecute = selection.OfType<T>().ToList();

@@ -35,7 +35,7 @@ namespace NationalInstruments.Gpib.Design
 		#region Properties
 
 		/// <summary>
-		/// Gets or sets a value indicating whether set to async call or no.
+		/// Gets or sets a value indicating whether the node uses asynchronous I/O (true) or synchronous I/O (false).
 		/// </summary>
 		public bool AsyncIo
 		{
@@ -114,7 +114,7 @@ namespace NationalInstruments.Gpib.Design
 		public override void ModelPropertyChanged(Element modelElement, string propertyName, TransactionItem transactionItem)
 		{
 			base.ModelPropertyChanged(modelElement, propertyName, transactionItem);
-			if (propertyName == @"AsyncIo")
+			if (propertyName == nameof(AsyncIo))
 			{
 				NotifyPropertyChanged(propertyName);
 			}
@@ -126,14 +126,14 @@ namespace NationalInstruments.Gpib.Design
 		[SuppressMessage(@"Microsoft.Style", @"CA1801:ReviewUnusedParameters", MessageId = @"host")]
 		private static void OnSetSyncIo(ICommandParameter parameter, IEnumerable<IViewModel> selection, ICompositionHost host, DocumentEditSite site)
 		{
-			GpibIoModeCommandHelpers.SetAsyncIoModeHelper<GpibReadViewModel>(selection, vm => vm.AsyncIo = false);
+			GpibIoModeCommandHelpers.SetIoModeHelper<GpibReadViewModel>(selection, vm => vm.AsyncIo = false);
 		}
 
 		[SuppressMessage(@"Microsoft.Style", @"CA1801:ReviewUnusedParameters", MessageId = @"parameter")]
 		[SuppressMessage(@"Microsoft.Style", @"CA1801:ReviewUnusedParameters", MessageId = @"host")]
 		private static void OnSetAsyncIo(ICommandParameter parameter, IEnumerable<IViewModel> selection, ICompositionHost host, DocumentEditSite site)
 		{
-			GpibIoModeCommandHelpers.SetAsyncIoModeHelper<GpibReadViewModel>(selection, vm => vm.AsyncIo = true);
+			GpibIoModeCommandHelpers.SetIoModeHelper<GpibReadViewModel>(selection, vm => vm.AsyncIo = true);
 		}
 
 		[SuppressMessage(@"Microsoft.Style", @"CA1801:ReviewUnusedParameters", MessageId = @"parameter")]
@@ -158,7 +158,7 @@ namespace NationalInstruments.Gpib.Design
 		public static readonly ICommandEx IoModeGroupCommand = new ShellRelayCommand
 		{
 			LabelTitle = LocalizedStrings.IoMode_Command_Name,
-			UniqueId = GpibReadIoModeCommandsUniqueIdPrefix + "IoModeGroupCommand"
+			UniqueId = GpibReadIoModeCommandsUniqueIdPrefix + nameof(IoModeGroupCommand)
 		};
 
 		/// <summary>
@@ -169,7 +169,7 @@ namespace NationalInstruments.Gpib.Design
 		{
 			LabelTitle = LocalizedStrings.IoMode_Async_Name,
 			UIType = @"checkBox",
-			UniqueId = GpibReadIoModeCommandsUniqueIdPrefix + "SetAsyncIoCommand",
+			UniqueId = GpibReadIoModeCommandsUniqueIdPrefix + nameof(SetAsyncIoCommand),
 			SupportsEmptySelection = false,
 			SupportsMultipleSelection = true
 		};
@@ -182,7 +182,7 @@ namespace NationalInstruments.Gpib.Design
 		{
 			LabelTitle = LocalizedStrings.IoMode_Sync_Name,
 			UIType = @"checkBox",
-			UniqueId = GpibReadIoModeCommandsUniqueIdPrefix + "SetSyncIoCommand",
+			UniqueId = GpibReadIoModeCommandsUniqueIdPrefix + nameof(SetSyncIoCommand),
 			SupportsEmptySelection = false,
 			SupportsMultipleSelection = true
 		};

@@ -152,7 +152,7 @@ namespace NationalInstruments.Gpib.Design
         /// </summary>
         private static void OnSetSyncIo(ICommandParameter parameter, IEnumerable<IViewModel> selection, ICompositionHost host, DocumentEditSite site)
         {
-            GpibIoModeCommandHelpers.SetAsyncIoModeHelper<GpibWriteViewModel>(selection, vm => vm.AsyncIo = false);
+            GpibIoModeCommandHelpers.SetIoModeHelper<GpibWriteViewModel>(selection, vm => vm.AsyncIo = false);
         }
 
         /// <summary>
@@ -160,11 +160,11 @@ namespace NationalInstruments.Gpib.Design
         /// </summary>
         private static void OnSetAsyncIo(ICommandParameter parameter, IEnumerable<IViewModel> selection, ICompositionHost host, DocumentEditSite site)
         {
-            GpibIoModeCommandHelpers.SetAsyncIoModeHelper<GpibWriteViewModel>(selection, vm => vm.AsyncIo = true);
+            GpibIoModeCommandHelpers.SetIoModeHelper<GpibWriteViewModel>(selection, vm => vm.AsyncIo = true);
         }
 
         /// <summary>
-        /// Called when the CanSetSyncIo command is queried for CanExecute.
+        /// Called when the SetSyncIo command is queried for CanExecute.
         /// Used to set IsChecked state and return value.
         /// </summary>
         private static bool OnCanSetSyncIo(ICommandParameter parameter, IEnumerable<IViewModel> selection, ICompositionHost host, DocumentEditSite site)
@@ -173,7 +173,7 @@ namespace NationalInstruments.Gpib.Design
         }
 
         /// <summary>
-        /// Called when the CanSetAsyncIo command is queried for CanExecute.
+        /// Called when the SetAsyncIo command is queried for CanExecute.
         /// Used to set IsChecked state and return value.
         /// </summary>
         private static bool OnCanSetAsyncIo(ICommandParameter parameter, IEnumerable<IViewModel> selection, ICompositionHost host, DocumentEditSite site)
