@@ -61,7 +61,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// <summary>The node's XML element name.</summary>
 		public override XName XmlElementName
 		{
-			get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+			get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
 		}
 
 		/// <summary>
@@ -72,7 +72,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// creating elements from this factory method when parsed from XML.
 		/// </param>
 		/// <returns>The <see cref="AllSpoll"/> that was created.</returns>
-		[XmlParserFactoryMethod("AllSpoll", "http://www.ni.com/Gpib")]
+		[XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
 		public static AllSpoll Create(IElementCreateInfo elementCreateInfo)
 		{
 			AllSpoll node = new AllSpoll();

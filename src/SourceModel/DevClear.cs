@@ -63,7 +63,7 @@ namespace NationalInstruments.Gpib.SourceModel
         [SuppressMessage("Microsoft.Design", "CA1065:DoNotRaiseExceptionsInUnexpectedLocations", Scope = "member", Target = "NationalInstruments.Gpib.SourceModel.DevClear.#get_XmlElementName()", Justification = "Abstract parent raises InvalidOperationException")]
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace NationalInstruments.Gpib.SourceModel
         /// </summary>
         /// <param name="elementCreateInfo">Element information.</param>
         /// <returns>A <see cref="DevClear"/> with the specified <paramref name="elementCreateInfo"/>.</returns>
-        [XmlParserFactoryMethod(DevClear.ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(DevClear.ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static DevClear Create(IElementCreateInfo elementCreateInfo)
         {
             var devClear = new DevClear();

@@ -59,7 +59,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// <summary>The node's XML element name.</summary>
 		public override XName XmlElementName
 		{
-			get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+			get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
 		}
 
 		/// <summary>
@@ -70,7 +70,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// creating elements from this factory method when parsed from XML.
 		/// </param>
 		/// <returns>The <see cref="EnableRemote"/> that was created.</returns>
-		[XmlParserFactoryMethod("EnableRemote", "http://www.ni.com/Gpib")]
+		[XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
 		public static EnableRemote Create(IElementCreateInfo elementCreateInfo)
 		{
 			EnableRemote node = new EnableRemote();

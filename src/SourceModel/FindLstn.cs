@@ -62,7 +62,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// <summary>The node's XML element name.</summary>
 		public override XName XmlElementName
 		{
-			get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+			get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
 		}
 
 		/// <summary>
@@ -73,7 +73,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// creating elements from this factory method when parsed from XML.
 		/// </param>
 		/// <returns>The <see cref="FindLstn"/> that was created.</returns>
-		[XmlParserFactoryMethod("FindLstn", "http://www.ni.com/Gpib")]
+		[XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
 		public static FindLstn Create(IElementCreateInfo elementCreateInfo)
 		{
 			FindLstn node = new FindLstn();

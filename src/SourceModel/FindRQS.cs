@@ -43,12 +43,12 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// <include file='Primitives.cs' path='doc/elementName/*' />
 		public const string ElementName = "FindRQS";
 		/// <include file='Primitives.cs' path='doc/xmlElementName/*' />
-		public override XName XmlElementName { get { return XName.Get(FindRQS.ElementName, "http://www.ni.com/Gpib"); } }
+		public override XName XmlElementName { get { return XName.Get(FindRQS.ElementName, GpibNamespaceSchema.ParsableNamespaceName); } }
 		#endregion
 		
 		#region Creation Methods
 		/// <include file='primitives.cs' path='doc/Create/*' />
-		[XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+		[XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
 		public static FindRQS Create(IElementCreateInfo elementCreateInfo)
 		{
 			var newSrcModelElement = new FindRQS();

@@ -63,7 +63,7 @@ namespace NationalInstruments.Gpib.SourceModel
         [SuppressMessage("Microsoft.Design", "CA1065:DoNotRaiseExceptionsInUnexpectedLocations", Scope = "member", Target = "NationalInstruments.Gpib.SourceModel.GpibMisc.#get_XmlElementName()", Justification = "Abstract parent raises InvalidOperationException")]
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace NationalInstruments.Gpib.SourceModel
         /// </summary>
         /// <param name="elementCreateInfo">Element information.</param>
         /// <returns>A <see cref="GpibMisc"/> with the specified <paramref name="elementCreateInfo"/>.</returns>
-        [XmlParserFactoryMethod(GpibMisc.ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(GpibMisc.ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static GpibMisc Create(IElementCreateInfo elementCreateInfo)
         {
             var gpibMisc = new GpibMisc();

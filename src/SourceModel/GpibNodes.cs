@@ -35,10 +35,10 @@ namespace NationalInstruments.Gpib.SourceModel
 
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
-        [XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static SendLLO Create(IElementCreateInfo elementCreateInfo)
         {
             var node = new SendLLO();
@@ -107,10 +107,10 @@ namespace NationalInstruments.Gpib.SourceModel
 
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
-        [XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static SendDataBytes Create(IElementCreateInfo elementCreateInfo)
         {
             var node = new SendDataBytes();
@@ -178,10 +178,10 @@ namespace NationalInstruments.Gpib.SourceModel
 
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
-        [XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static SendSetup Create(IElementCreateInfo elementCreateInfo)
         {
             var node = new SendSetup();
@@ -248,10 +248,10 @@ namespace NationalInstruments.Gpib.SourceModel
 
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
-        [XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static SendCmds Create(IElementCreateInfo elementCreateInfo)
         {
             var node = new SendCmds();
@@ -323,10 +323,10 @@ namespace NationalInstruments.Gpib.SourceModel
 
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
-        [XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static RcvRespMsg Create(IElementCreateInfo elementCreateInfo)
         {
             var node = new RcvRespMsg();
@@ -395,10 +395,10 @@ namespace NationalInstruments.Gpib.SourceModel
 
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
-        [XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static ReceiveSetup Create(IElementCreateInfo elementCreateInfo)
         {
             var node = new ReceiveSetup();

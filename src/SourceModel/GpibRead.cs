@@ -73,12 +73,12 @@ namespace NationalInstruments.Gpib.SourceModel
         public override IEnumerable<Element> Components => _terminals;
 
         /// <inheritdoc />
-        public override XName XmlElementName => XName.Get(ElementName, "http://www.ni.com/Gpib");
+        public override XName XmlElementName => XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName);
 
         /// <summary>
         /// This is the element create factory method.
         /// </summary>
-        [XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         static public GpibRead Create(IElementCreateInfo elementCreateInfo)
         {
             var element = new GpibRead();

@@ -57,7 +57,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// <summary>The node's XML element name.</summary>
 		public override XName XmlElementName
 		{
-			get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+			get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
 		}
 
 		/// <summary>
@@ -68,7 +68,7 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// creating elements from this factory method when parsed from XML.
 		/// </param>
 		/// <returns>The <see cref="PPoll"/> that was created.</returns>
-		[XmlParserFactoryMethod("PPoll", "http://www.ni.com/Gpib")]
+		[XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
 		public static PPoll Create(IElementCreateInfo elementCreateInfo)
 		{
 			PPoll node = new PPoll();

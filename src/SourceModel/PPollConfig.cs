@@ -43,12 +43,12 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// <include file='Primitives.cs' path='doc/elementName/*' />
 		public const string ElementName = "PPollConfig";
 		/// <include file='Primitives.cs' path='doc/xmlElementName/*' />
-		public override XName XmlElementName { get { return XName.Get(PPollConfig.ElementName, "http://www.ni.com/Gpib"); } }
+		public override XName XmlElementName { get { return XName.Get(PPollConfig.ElementName, GpibNamespaceSchema.ParsableNamespaceName); } }
 		#endregion
 		
 		#region Creation Methods
 		/// <include file='primitives.cs' path='doc/Create/*' />
-		[XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+		[XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
 		public static PPollConfig Create(IElementCreateInfo elementCreateInfo)
 		{
 			var newSrcModelElement = new PPollConfig();

@@ -40,12 +40,12 @@ namespace NationalInstruments.Gpib.SourceModel
 		/// <include file='Primitives.cs' path='doc/elementName/*' />
 		public const string ElementName = "PassControl";
 		/// <include file='Primitives.cs' path='doc/xmlElementName/*' />
-		public override XName XmlElementName { get { return XName.Get(PassControl.ElementName, "http://www.ni.com/Gpib"); } }
+		public override XName XmlElementName { get { return XName.Get(PassControl.ElementName, GpibNamespaceSchema.ParsableNamespaceName); } }
 		#endregion
 		
 		#region Creation Methods
 		/// <include file='primitives.cs' path='doc/Create/*' />
-		[XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+		[XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
 		public static PassControl Create(IElementCreateInfo elementCreateInfo)
 		{
 			var newSrcModelElement = new PassControl();

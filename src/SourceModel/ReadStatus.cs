@@ -68,7 +68,7 @@ namespace NationalInstruments.Gpib.SourceModel
         [SuppressMessage("Microsoft.Design", "CA1065:DoNotRaiseExceptionsInUnexpectedLocations", Scope = "member", Target = "NationalInstruments.Gpib.SourceModel.ReadStatus.#get_XmlElementName()", Justification = "Abstract parent raises InvalidOperationException")]
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace NationalInstruments.Gpib.SourceModel
         /// </summary>
         /// <param name="elementCreateInfo">Element information.</param>
         /// <returns>A <see cref="ReadStatus"/> with the specified <paramref name="elementCreateInfo"/>.</returns>
-        [XmlParserFactoryMethod(ReadStatus.ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(ReadStatus.ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static ReadStatus Create(IElementCreateInfo elementCreateInfo)
         {
             var readStatusPrimitive = new ReadStatus();

@@ -69,7 +69,7 @@ namespace NationalInstruments.Gpib.SourceModel
         [SuppressMessage("Microsoft.Design", "CA1065:DoNotRaiseExceptionsInUnexpectedLocations", Scope = "member", Target = "NationalInstruments.Gpib.SourceModel.Receive.#get_XmlElementName()", Justification = "Abstract parent raises InvalidOperationException")]
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace NationalInstruments.Gpib.SourceModel
         /// </summary>
         /// <param name="elementCreateInfo">Element information.</param>
         /// <returns>A <see cref="Receive"/> with the specified <paramref name="elementCreateInfo"/>.</returns>
-        [XmlParserFactoryMethod(Receive.ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(Receive.ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static Receive Create(IElementCreateInfo elementCreateInfo)
         {
             var receive = new Receive();

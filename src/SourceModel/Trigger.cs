@@ -66,7 +66,7 @@ namespace NationalInstruments.Gpib.SourceModel
         [SuppressMessage("Microsoft.Design", "CA1065:DoNotRaiseExceptionsInUnexpectedLocations", Scope = "member", Target = "NationalInstruments.Gpib.SourceModel.Trigger.#get_XmlElementName()", Justification = "Abstract parent raises InvalidOperationException")]
         public override XName XmlElementName
         {
-            get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); }
+            get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace NationalInstruments.Gpib.SourceModel
         /// </summary>
         /// <param name="elementCreateInfo">Element information.</param>
         /// <returns>A <see cref="Trigger"/> with the specified <paramref name="elementCreateInfo"/>.</returns>
-        [XmlParserFactoryMethod(Trigger.ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(Trigger.ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static Trigger Create(IElementCreateInfo elementCreateInfo)
         {
             var trigger = new Trigger();

@@ -55,12 +55,12 @@ namespace NationalInstruments.Gpib.SourceModel
         /// <summary>
         /// XmlElementName
         /// </summary>
-        public override XName XmlElementName { get { return XName.Get(ElementName, "http://www.ni.com/Gpib"); } }
+        public override XName XmlElementName { get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); } }
 
         /// <summary>
         /// Create method used by the parser
         /// </summary>
-        [XmlParserFactoryMethod(ElementName, "http://www.ni.com/Gpib")]
+        [XmlParserFactoryMethod(ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static WaitSRQ Create(IElementCreateInfo elementCreateInfo)
         {
             WaitSRQ node = new WaitSRQ();
