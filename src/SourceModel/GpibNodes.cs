@@ -21,10 +21,10 @@ namespace NationalInstruments.Gpib.SourceModel
         protected SendLLO()
 		{ 
 			_terminals = new NationalInstruments.Core.FourItemReadOnlyList<NationalInstruments.SourceModel.Element>(
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus") as NationalInstruments.SourceModel.Element);
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus"));
 			SetIconViewGeometry();
 		}
         
@@ -50,7 +50,7 @@ namespace NationalInstruments.Gpib.SourceModel
         {
             if (hints.HasTemplateHint())
             {
-                if (Template == ViewElementTemplate.IconView)
+                if (Template == ViewElementTemplate.Icon)
                     this.SetIconViewGeometry();
                 else
                     this.ArrangeListView();
@@ -89,13 +89,13 @@ namespace NationalInstruments.Gpib.SourceModel
 		{ 
 			_terminals = new OwnerComponentCollection(this)
 			{
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Int32, "byte count") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.String, "data string") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int16, "mode") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus") as NationalInstruments.SourceModel.Element
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Int32, "byte count"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.String, "data string"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int16, "mode"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus")
 			};
 			SetIconViewGeometry();
 		}
@@ -122,7 +122,7 @@ namespace NationalInstruments.Gpib.SourceModel
         {
             if (hints.HasTemplateHint())
             {
-                if (Template == ViewElementTemplate.IconView)
+                if (Template == ViewElementTemplate.Icon)
                     this.SetIconViewGeometry();
                 else
                     this.ArrangeListView();
@@ -163,11 +163,11 @@ namespace NationalInstruments.Gpib.SourceModel
         protected SendSetup()
 		{ 
 			_terminals = new NationalInstruments.Core.FiveItemReadOnlyList<NationalInstruments.SourceModel.Element>(
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int16Array1D, "address list") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus") as NationalInstruments.SourceModel.Element);
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int16Array1D, "address list"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus"));
 			SetIconViewGeometry();
 		}
         
@@ -193,7 +193,7 @@ namespace NationalInstruments.Gpib.SourceModel
         {
             if (hints.HasTemplateHint())
             {
-                if (Template == ViewElementTemplate.IconView)
+                if (Template == ViewElementTemplate.Icon)
                     this.SetIconViewGeometry();
                 else
                     this.ArrangeListView();
@@ -232,12 +232,12 @@ namespace NationalInstruments.Gpib.SourceModel
         protected SendCmds()
 		{ 
 			_terminals = new NationalInstruments.Core.SixItemReadOnlyList<NationalInstruments.SourceModel.Element>(
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Int32, "byte count") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.String, "command string") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus") as NationalInstruments.SourceModel.Element);
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Int32, "byte count"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.String, "command string"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus"));
 			SetIconViewGeometry();
 		}
         
@@ -263,7 +263,7 @@ namespace NationalInstruments.Gpib.SourceModel
         {
             if (hints.HasTemplateHint())
             {
-                if (Template == ViewElementTemplate.IconView)
+                if (Template == ViewElementTemplate.Icon)
                     this.SetIconViewGeometry();
                 else
                     this.ArrangeListView();
@@ -304,14 +304,14 @@ namespace NationalInstruments.Gpib.SourceModel
 		{ 
 			_terminals = new OwnerComponentCollection(this)
 			{
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Int32, "byte count") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.String, "data string") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "count") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int16, "mode") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus") as NationalInstruments.SourceModel.Element
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Int32, "byte count"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.String, "data string"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "count"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int16, "mode"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus")
 			};
 			SetIconViewGeometry();
 		}
@@ -338,7 +338,7 @@ namespace NationalInstruments.Gpib.SourceModel
         {
             if (hints.HasTemplateHint())
             {
-                if (Template == ViewElementTemplate.IconView)
+                if (Template == ViewElementTemplate.Icon)
                     this.SetIconViewGeometry();
                 else
                     this.ArrangeListView();
@@ -380,11 +380,11 @@ namespace NationalInstruments.Gpib.SourceModel
         protected ReceiveSetup()
 		{ 
 			_terminals = new NationalInstruments.Core.FiveItemReadOnlyList<NationalInstruments.SourceModel.Element>(
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int16, "address") as NationalInstruments.SourceModel.Element, 
-				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus") as NationalInstruments.SourceModel.Element);
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.Error, "error out"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Output, DataTypes.NITypes.BooleanArray1D, "status"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Error, "error in"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int16, "address"), 
+				new NationalInstruments.SourceModel.NodeTerminal(CommonModel.Direction.Input, DataTypes.NITypes.Int32, "bus"));
 			SetIconViewGeometry();
 		}
         
@@ -410,7 +410,7 @@ namespace NationalInstruments.Gpib.SourceModel
         {
             if (hints.HasTemplateHint())
             {
-                if (Template == ViewElementTemplate.IconView)
+                if (Template == ViewElementTemplate.Icon)
                     this.SetIconViewGeometry();
                 else
                     this.ArrangeListView();

@@ -3,7 +3,7 @@ using System;
 
 namespace NationalInstruments.SourceModel
 {
-    /// <summary>How an element is shown. Icon and IconView name the same view.</summary>
+    /// <summary>How an element is shown.</summary>
     public enum ViewElementTemplate
     {
         /// <summary>No view.</summary>
@@ -14,9 +14,6 @@ namespace NationalInstruments.SourceModel
 
         /// <summary>The node as a list of its terminals.</summary>
         List,
-
-        /// <summary>The node's icon.</summary>
-        IconView = Icon,
     }
 
     /// <summary>What changed that an element's view may have to follow.</summary>
