@@ -32,7 +32,7 @@ namespace NationalInstruments.Gpib.SourceModel
         public const string ElementName = "DevClear";
 
         /// <summary>
-        /// The node nodeterminals property symbol
+        /// The node terminals property symbol
         /// </summary>
         public static readonly PropertySymbol NodeTerminalsPropertySymbol = ExposeFixedNodeTerminalsProperty<DevClear>(PropertySerializers.NodeTerminalsConnectedFixedReferenceSerializer);
 

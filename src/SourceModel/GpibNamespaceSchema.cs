@@ -17,7 +17,7 @@ namespace NationalInstruments.Gpib.SourceModel
         public const string ParsableNamespaceName = "http://www.ni.com/Gpib";
 
         /// <summary>
-        /// NamespaceSchema for Gpib.
+        /// Feature set name for Gpib.
         /// </summary>
         public const string ParsableFeatureSetName = "Gpib";
 

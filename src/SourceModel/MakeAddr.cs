@@ -47,7 +47,7 @@ namespace NationalInstruments.Gpib.SourceModel
             get { return _terminals; }
         }
 
-        /// <summary>Gets the XNamespace to use for this node when serializing. Uses the DefaultNamespace and ElementName.</summary>
+        /// <summary>Gets the XML name of this node when serializing: ElementName in the Gpib namespace.</summary>
         public override XName XmlElementName
         {
             get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }

@@ -35,7 +35,7 @@ namespace NationalInstruments.Gpib.SourceModel
         public const string ElementName = "ReadStatus";
 
         /// <summary>
-        /// The node nodeterminals property symbol
+        /// The node terminals property symbol
         /// </summary>
         public static readonly PropertySymbol NodeTerminalsPropertySymbol = ExposeFixedNodeTerminalsProperty<ReadStatus>(PropertySerializers.NodeTerminalsConnectedFixedReferenceSerializer);
 
@@ -79,10 +79,10 @@ namespace NationalInstruments.Gpib.SourceModel
         [XmlParserFactoryMethod(ReadStatus.ElementName, GpibNamespaceSchema.ParsableNamespaceName)]
         public static ReadStatus Create(IElementCreateInfo elementCreateInfo)
         {
-            var readStatusPrimitive = new ReadStatus();
+            var readStatus = new ReadStatus();
             elementCreateInfo = elementCreateInfo ?? ElementCreateInfo.ForNew;
-            readStatusPrimitive.Initialize(elementCreateInfo);
-            return readStatusPrimitive;
+            readStatus.Initialize(elementCreateInfo);
+            return readStatus;
         }
 
         /// <inheritdoc/>

@@ -43,7 +43,7 @@ namespace NationalInstruments.Gpib.SourceModel
             get { return _terminals; }
         }
 
-        /// <summary>Gets the XNamespace to use for this node when serializing. Uses the DefaultNamespace and ElementName.</summary>
+        /// <summary>Gets the XML name of this node when serializing: ElementName in the Gpib namespace.</summary>
         public override XName XmlElementName
         {
             get { return XName.Get(ElementName, GpibNamespaceSchema.ParsableNamespaceName); }
@@ -52,8 +52,7 @@ namespace NationalInstruments.Gpib.SourceModel
         /// <inheritdoc/>
         public override object GetDefaultValueForTerminal(WireableTerminal terminal)
         {
-            int inputTerminalIndex = terminal.Index;
-            switch (inputTerminalIndex)
+            switch (terminal.Index)
             {
                 case 1:
                     return 10000;

@@ -35,7 +35,7 @@ namespace NationalInstruments.Gpib.SourceModel
         public const string ElementName = "Trigger";
 
         /// <summary>
-        /// The node nodeterminals property symbol
+        /// The node terminals property symbol
         /// </summary>
         public static readonly PropertySymbol NodeTerminalsPropertySymbol = ExposeFixedNodeTerminalsProperty<Trigger>(PropertySerializers.NodeTerminalsConnectedFixedReferenceSerializer);
 
