@@ -75,7 +75,7 @@ namespace NationalInstruments.Gpib.Dfir
             primitiveGroup: PrimitiveGroup.LVInternal,
             tagValue: 10,
             friendlyName: "AllSpoll",
-            resourceId: 1960,
+            resourceId: _staticResourceId,
             stringResourceId: 7,
             descriptionResourceId: 3,
             iconResourceId: 4,

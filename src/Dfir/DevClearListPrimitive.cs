@@ -58,7 +58,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            (PrimitiveGroup)0x8, 0xc, "DevClearList", 0x7aa, 0x5, 0x3, 0x2, 0x12c7, 0x7, (FunctionalityImplementation)0, false, _terminalData, false, true, false);
+            (PrimitiveGroup)0x8, 0xc, "DevClearList", _staticResourceId, 0x5, 0x3, 0x2, 0x12c7, 0x7, (FunctionalityImplementation)0, false, _terminalData, false, true, false);
 
         private DevClearListPrimitive(Diagram diagram)
             :

@@ -62,7 +62,7 @@ namespace NationalInstruments.Gpib.Dfir
             PrimitiveGroup.Network,
             /*NameID*/11,
             "DevClear",
-            /*ResourceID*/1961,
+            _staticResourceId,
             /*Connector Pane MinTerminalCount*/5,
             /*Connector Pane MaxTerminalCount*/3,
             /*Connector Pane HiddenTerminalCount*/2,

@@ -61,7 +61,7 @@ namespace NationalInstruments.Gpib.Dfir
             primitiveGroup: PrimitiveGroup.LVInternal,
             tagValue: 13,
             friendlyName: "EnableLocal",
-            resourceId: 1963,
+            resourceId: _staticResourceId,
             stringResourceId: 5,
             descriptionResourceId: 3,
             iconResourceId: 2,

@@ -61,7 +61,7 @@ namespace NationalInstruments.Gpib.Dfir
             primitiveGroup: PrimitiveGroup.LVInternal,
             tagValue: 14,
             friendlyName: "EnableRemote",
-            resourceId: 1964,
+            resourceId: _staticResourceId,
             stringResourceId: 5,
             descriptionResourceId: 3,
             iconResourceId: 2,

@@ -188,7 +188,7 @@ public sealed class FindLstnPrimitive : PluginNode
         new CommonPluginNodeTerminalInfo() { Name = "bus", Direction = Direction.Input, Usage = TerminalUsage.Data, DataType = NITypes.Int32 }
     };
 
-    private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Gpib, 15, "FindLstn", 1965, 8, 4, 4, 4812, 12, 0, false, _terminalData, false, true, false);
+    private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Gpib, 15, "FindLstn", _staticResourceId, 8, 4, 4, 4812, 12, 0, false, _terminalData, false, true, false);
 
     #endregion Primitive Metadata
 

@@ -72,7 +72,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            (PrimitiveGroup)0x8, 0x10, "FindRQS", 0x7ae, 0x7, 0x3, 0x4, 0x12cb, 0xb, (FunctionalityImplementation)0x2, false, _terminalData, false, true, false);
+            (PrimitiveGroup)0x8, 0x10, "FindRQS", _staticResourceId, 0x7, 0x3, 0x4, 0x12cb, 0xb, (FunctionalityImplementation)0x2, false, _terminalData, false, true, false);
 
         private FindRQSPrimitive(Diagram diagram)
             :

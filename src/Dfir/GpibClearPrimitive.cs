@@ -167,7 +167,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            PrimitiveGroup.Gpib, 4, "Gpib Clear", 1954, 4, 2, 2, 4805, 5, 0, false, _terminalData, false, true, false);
+            PrimitiveGroup.Gpib, 4, "Gpib Clear", _staticResourceId, 4, 2, 2, 4805, 5, 0, false, _terminalData, false, true, false);
 
         /// <summary>
         /// Gets the static type specific terminal data for a given terminal index.

@@ -121,7 +121,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData =
-            new TypeSpecificPrimitiveData(PrimitiveGroup.File, 7, "Gpib Initialization", 1957, 8, 7, 1, 4828, 28, 0
+            new TypeSpecificPrimitiveData(PrimitiveGroup.File, 7, "Gpib Initialization", _staticResourceId, 8, 7, 1, 4828, 28, 0
                 , false, _terminalData, false, true, false);
 
 

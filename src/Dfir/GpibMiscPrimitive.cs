@@ -94,7 +94,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData =
-            new TypeSpecificPrimitiveData(PrimitiveGroup.File, 6, "Gpib Misc", 1956, 5, 2, 3, 4807, 7, 2
+            new TypeSpecificPrimitiveData(PrimitiveGroup.File, 6, "Gpib Misc", _staticResourceId, 5, 2, 3, 4807, 7, 2
                 , false, _terminalData, false, true, false);
 
 

@@ -179,7 +179,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            PrimitiveGroup.Gpib, 5, "Gpib Serial Poll", 1955, 5, 2, 3, 4807, 7, 2, false, _terminalData, false, true, false);
+            PrimitiveGroup.Gpib, 5, "Gpib Serial Poll", _staticResourceId, 5, 2, 3, 4807, 7, 2, false, _terminalData, false, true, false);
 
         /// <summary>
         /// Gets the static type specific terminal data for a given terminal index.

@@ -103,7 +103,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData =
-            new TypeSpecificPrimitiveData(PrimitiveGroup.File, 9, "Gpib Status", 1959, 6, 2, 4, 4809, 9, 2
+            new TypeSpecificPrimitiveData(PrimitiveGroup.File, 9, "Gpib Status", _staticResourceId, 6, 2, 4, 4809, 9, 2
                 , false, _terminalData, false, true, false);
 
 

@@ -167,7 +167,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            PrimitiveGroup.Gpib, 3, "Gpib Trigger", 1953, 4, 2, 2, 4805, 5, 0, false, _terminalData, false, true, false);
+            PrimitiveGroup.Gpib, 3, "Gpib Trigger", _staticResourceId, 4, 2, 2, 4805, 5, 0, false, _terminalData, false, true, false);
 
         /// <summary>
         /// Gets the static type specific terminal data for a given terminal index.

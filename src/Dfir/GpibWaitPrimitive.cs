@@ -103,7 +103,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData =
-            new TypeSpecificPrimitiveData(PrimitiveGroup.File, 8, "Gpib Wait", 1958, 6, 4, 2, 4832, 32, 0
+            new TypeSpecificPrimitiveData(PrimitiveGroup.File, 8, "Gpib Wait", _staticResourceId, 6, 4, 2, 4832, 32, 0
                 , false, _terminalData, false, true, false);
 
 

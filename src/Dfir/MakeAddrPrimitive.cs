@@ -152,7 +152,7 @@ namespace NationalInstruments.Gpib.Dfir
 				PrimitiveGroup.Builtin,
 				17,
 				@"MakeAddr",
-				1967,
+				_staticResourceId,
 				5,
 				3,
 				2,

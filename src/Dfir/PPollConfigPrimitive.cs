@@ -193,7 +193,7 @@ namespace NationalInstruments.Gpib.Dfir
            = new TypeSpecificPrimitiveData(PrimitiveGroup.Function,
                                20,
                                "PPollConfig",
-                               resourceId: 1970,
+                               resourceId: _staticResourceId,
                                stringResourceId: 7,
                                descriptionResourceId: 5,
                                iconResourceId: 2,

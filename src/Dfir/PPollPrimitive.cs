@@ -61,7 +61,7 @@ namespace NationalInstruments.Gpib.Dfir
             primitiveGroup: PrimitiveGroup.LVInternal,
             tagValue: 19,
             friendlyName: "PPoll",
-            resourceId: 1969,
+            resourceId: _staticResourceId,
             stringResourceId: 5,
             descriptionResourceId: 2,
             iconResourceId: 3,

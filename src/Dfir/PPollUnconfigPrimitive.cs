@@ -169,7 +169,7 @@ namespace NationalInstruments.Gpib.Dfir
            = new TypeSpecificPrimitiveData(PrimitiveGroup.Function,
                                21,
                                "PPollUnconfig",
-                               resourceId: 1971,
+                               resourceId: _staticResourceId,
                                stringResourceId: 5,
                                descriptionResourceId: 3,
                                iconResourceId: 2,

@@ -219,7 +219,7 @@ namespace NationalInstruments.Gpib.Dfir
             return GetStaticTypeSpecificTerminalData(index);
         }
 
-        static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Instrument, 22, "RcvRespMsg", 1972, 8, 4, 4, 4812, 12, 0, false, _terminalData, false, true, false);
+        static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Instrument, 22, "RcvRespMsg", _staticResourceId, 8, 4, 4, 4812, 12, 0, false, _terminalData, false, true, false);
         #endregion
     }
 }

@@ -181,7 +181,7 @@ namespace NationalInstruments.Gpib.Dfir
            = new TypeSpecificPrimitiveData(PrimitiveGroup.Function,
                                23,
                                "ReadStatus",
-							   resourceId: 1973,
+							   resourceId: _staticResourceId,
                                stringResourceId: 6,
                                descriptionResourceId: 3,
                                iconResourceId: 3,

@@ -90,7 +90,7 @@ namespace NationalInstruments.Gpib.Dfir
             PrimitiveGroup.Network,
             /*NameID*/24,
             "Receive",
-            /*ResourceID*/1974,
+            _staticResourceId,
             /*Connector Pane MinTerminalCount*/9,
             /*Connector Pane MaxTerminalCount*/5,
             /*Connector Pane HiddenTerminalCount*/4,

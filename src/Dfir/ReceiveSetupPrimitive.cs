@@ -152,7 +152,7 @@ namespace NationalInstruments.Gpib.Dfir
 				PrimitiveGroup.Builtin,
 				25,
 				@"ReceiveSetup",
-				1975,
+				_staticResourceId,
 				5,
 				3,
 				2,

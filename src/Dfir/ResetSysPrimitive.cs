@@ -170,7 +170,7 @@ public sealed class ResetSysPrimitive : PluginNode
         new CommonPluginNodeTerminalInfo() { Name = "bus", Direction = Direction.Input, Usage = TerminalUsage.Data, DataType = NITypes.Int32 }
     };
 
-    private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Gpib, 26, "ResetSys", 1976, 5, 3, 2, 4807, 7, 0, false, _terminalData, false, true, false);
+    private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Gpib, 26, "ResetSys", _staticResourceId, 5, 3, 2, 4807, 7, 0, false, _terminalData, false, true, false);
 
     #endregion Primitive Metadata
 

@@ -203,7 +203,7 @@ namespace NationalInstruments.Gpib.Dfir
             return GetStaticTypeSpecificTerminalData(index);
         }
 
-        static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Instrument, 28, "SendCmds", 1978, 6, 3, 3, 4810, 10, 0, false, _terminalData, false, true, false);
+        static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Instrument, 28, "SendCmds", _staticResourceId, 6, 3, 3, 4810, 10, 0, false, _terminalData, false, true, false);
         #endregion
     }
 }

@@ -211,7 +211,7 @@ namespace NationalInstruments.Gpib.Dfir
             return GetStaticTypeSpecificTerminalData(index);
         }
 
-        static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Instrument, 29, "SendDataBytes", 1979, 7, 4, 3, 4811, 11, 0, false, _terminalData, false, true, false);
+        static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Instrument, 29, "SendDataBytes", _staticResourceId, 7, 4, 3, 4811, 11, 0, false, _terminalData, false, true, false);
         #endregion
     }
 }

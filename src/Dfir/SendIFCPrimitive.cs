@@ -164,7 +164,7 @@ public sealed class SendIFCPrimitive : PluginNode
         new CommonPluginNodeTerminalInfo() { Name = "bus", Direction = Direction.Input, Usage = TerminalUsage.Data, DataType = NITypes.Int32 }
     };
 
-    private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Gpib, 30, "SendIFC", 1980, 4, 2, 2, 4805, 5, 0, false, _terminalData, false, true, false);
+    private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Gpib, 30, "SendIFC", _staticResourceId, 4, 2, 2, 4805, 5, 0, false, _terminalData, false, true, false);
 
     #endregion Primitive Metadata
 

@@ -79,7 +79,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            (PrimitiveGroup)0x8, 0x1f, "SendList", 0x7bd, 0x8, 0x5, 0x3, 0x12d6, 0x16, (FunctionalityImplementation)0, false, _terminalData, false, true, false);
+            (PrimitiveGroup)0x8, 0x1f, "SendList", _staticResourceId, 0x8, 0x5, 0x3, 0x12d6, 0x16, (FunctionalityImplementation)0, false, _terminalData, false, true, false);
 
         private SendListPrimitive(Diagram diagram)
             :

@@ -83,7 +83,7 @@ namespace NationalInstruments.Gpib.Dfir
             PrimitiveGroup.Network,
             /*NameID*/27,
             "Send",
-            /*ResourceID*/1977,
+            _staticResourceId,
             /*Connector Pane MinTerminalCount*/8,
             /*Connector Pane MaxTerminalCount*/5,
             /*Connector Pane HiddenTerminalCount*/3,

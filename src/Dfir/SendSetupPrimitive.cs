@@ -195,7 +195,7 @@ namespace NationalInstruments.Gpib.Dfir
             return GetStaticTypeSpecificTerminalData(index);
         }
 
-        static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Instrument, 33, "SendSetup", 1983, 5, 3, 2, 4807, 7, 0, false, _terminalData, false, true, false);
+        static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Instrument, 33, "SendSetup", _staticResourceId, 5, 3, 2, 4807, 7, 0, false, _terminalData, false, true, false);
         #endregion
     }
 }

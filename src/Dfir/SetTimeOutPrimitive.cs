@@ -113,7 +113,7 @@ namespace NationalInstruments.Gpib.Dfir
 				PrimitiveGroup.Builtin,
 				35,
 				@"SetTimeOut",
-				1985,
+				_staticResourceId,
 				2,
 				1,
 				1,

@@ -182,7 +182,7 @@ public sealed class TestSysPrimitive : PluginNode
         new CommonPluginNodeTerminalInfo() { Name = "error out", Direction = Direction.Output, Usage = TerminalUsage.Data, DataType = NITypes.Error }
     };
 
-    private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Gpib, 37, "TestSys", 1987, 7, 3, 4, 4811, 11, 2, false, _terminalData, false, true, false);
+    private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(PrimitiveGroup.Gpib, 37, "TestSys", _staticResourceId, 7, 3, 4, 4811, 11, 2, false, _terminalData, false, true, false);
 
     #endregion Primitive Metadata
 

@@ -62,7 +62,7 @@ namespace NationalInstruments.Gpib.Dfir
             PrimitiveGroup.Network,
             /*NameID*/38,
             "Trigger",
-            /*ResourceID*/1988,
+            _staticResourceId,
             /*Connector Pane MinTerminalCount*/5,
             /*Connector Pane MaxTerminalCount*/3,
             /*Connector Pane HiddenTerminalCount*/2,

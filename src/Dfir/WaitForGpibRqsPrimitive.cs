@@ -179,7 +179,7 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            PrimitiveGroup.Gpib, 2, "Wait for Gpib RQS", 1952, 5, 3, 2, 4807, 7, 0, false, _terminalData, false, true, false);
+            PrimitiveGroup.Gpib, 2, "Wait for Gpib RQS", _staticResourceId, 5, 3, 2, 4807, 7, 0, false, _terminalData, false, true, false);
 
         /// <summary>
         /// Gets the static type specific terminal data for a given terminal index.
