@@ -43,7 +43,7 @@ namespace NationalInstruments.Gpib.Dfir
         /// <summary>Gets the Error Out terminal on this node.</summary>
         public Terminal ErrorOutTerminal { get { return Terminals[0]; } }
         /// <summary>Gets the require re-addressing (T) terminal on this node.</summary>
-        public Terminal RequireReMinusAddressingTerminal { get { return Terminals[1]; } }
+        public Terminal RequireReaddressingTerminal { get { return Terminals[1]; } }
         /// <summary>Gets the disallow DMA (F) terminal on this node.</summary>
         public Terminal DisallowDMATerminal { get { return Terminals[2]; } }
         /// <summary>Gets the assert REN with IFC (T) terminal on this node.</summary>
@@ -148,7 +148,7 @@ namespace NationalInstruments.Gpib.Dfir
         }
 
         /// <summary>
-        /// TypeSpecifcData for this node.
+        /// TypeSpecificData for this node.
         /// </summary>
         
         public static TypeSpecificPrimitiveData StaticTypeSpecificData
@@ -168,7 +168,7 @@ namespace NationalInstruments.Gpib.Dfir
         }
 
         /// <summary>
-        /// TypeSpecifcTerminalData for this node terminal.
+        /// TypeSpecificTerminalData for this node terminal.
         /// </summary>
         /// <param name="index">Index of the terminal.</param>
         /// <returns>Terminal data for the specified terminal.</returns>

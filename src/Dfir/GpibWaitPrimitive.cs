@@ -130,7 +130,7 @@ namespace NationalInstruments.Gpib.Dfir
         }
 
         /// <summary>
-        /// TypeSpecifcData for this node.
+        /// TypeSpecificData for this node.
         /// </summary>
         
         public static TypeSpecificPrimitiveData StaticTypeSpecificData
@@ -150,7 +150,7 @@ namespace NationalInstruments.Gpib.Dfir
         }
 
         /// <summary>
-        /// TypeSpecifcTerminalData for this node terminal.
+        /// TypeSpecificTerminalData for this node terminal.
         /// </summary>
         /// <param name="index">Index of the terminal.</param>
         /// <returns>Terminal data for the specified terminal.</returns>

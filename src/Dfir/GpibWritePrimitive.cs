@@ -32,7 +32,7 @@ namespace NationalInstruments.Gpib.Dfir
                 if (_asyncIo != value)
                 {
                     _asyncIo = value;
-                    NotifyPropertyChange("AsyncIo");
+                    NotifyPropertyChange(nameof(AsyncIo));
                 }
             }
         }
@@ -74,43 +74,43 @@ namespace NationalInstruments.Gpib.Dfir
             return new GpibWritePrimitive((Diagram)newParentNode, this, copyInfo);
         }
 
-        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the stringterminal.</summary>
+        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the address string terminal.</summary>
         public Terminal AddressStringTerminal
         {
             get { return Terminals[0]; }
         }
 
-        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the stringterminal2.</summary>
+        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the data terminal.</summary>
         public Terminal DataTerminal
         {
             get { return Terminals[1]; }
         }
 
-        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the int16terminal.</summary>
+        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the mode (0) terminal.</summary>
         public Terminal ModeTerminal
         {
             get { return Terminals[2]; }
         }
 
-        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the errorterminal.</summary>
+        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the error in terminal.</summary>
         public Terminal ErrorInTerminal
         {
             get { return Terminals[3]; }
         }
 
-        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the int32terminal.</summary>
+        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the timeout ms (488.2 global) terminal.</summary>
         public Terminal TimeoutMsTerminal
         {
             get { return Terminals[4]; }
         }
 
-        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the booleanarray1dterminal.</summary>
+        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the status terminal.</summary>
         public Terminal StatusTerminal
         {
             get { return Terminals[5]; }
         }
 
-        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the errorterminal2.</summary>
+        /// <summary>Gets the <see cref="T:NationalInstruments.Dfir.Terminal" /> that corresponds to the error out terminal.</summary>
         public Terminal ErrorOutTerminal
         {
             get { return Terminals[6]; }

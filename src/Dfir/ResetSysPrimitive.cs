@@ -117,7 +117,7 @@ public sealed class ResetSysPrimitive : PluginNode
                                              ISemanticAnalysisTargetInfo targetInfo,
                                              CompileCancellationToken cancellationToken)
     {
-        this.CreateLegacyPrimitiveFromPluginPrimitive(diagram, terminalAssociator, TypeSpecificData, _terminalData, (int)ResourceId);
+        this.CreateLegacyPrimitiveFromPluginPrimitive(diagram, terminalAssociator, TypeSpecificData, _terminalData, ResourceId);
         return Core.AsyncHelpers.CompletedTask;
     }
 

@@ -112,7 +112,7 @@ public sealed class SendIFCPrimitive : PluginNode
                                              ISemanticAnalysisTargetInfo targetInfo,
                                              CompileCancellationToken cancellationToken)
     {
-        this.CreateLegacyPrimitiveFromPluginPrimitive(diagram, terminalAssociator, TypeSpecificData, _terminalData, (int)ResourceId);
+        this.CreateLegacyPrimitiveFromPluginPrimitive(diagram, terminalAssociator, TypeSpecificData, _terminalData, ResourceId);
         return Core.AsyncHelpers.CompletedTask;
     }
 

@@ -127,7 +127,7 @@ public sealed class TestSysPrimitive : PluginNode
                                              ISemanticAnalysisTargetInfo targetInfo,
                                              CompileCancellationToken cancellationToken)
     {
-        this.CreateLegacyPrimitiveFromPluginPrimitive(diagram, terminalAssociator, TypeSpecificData, _terminalData, (int)ResourceId);
+        this.CreateLegacyPrimitiveFromPluginPrimitive(diagram, terminalAssociator, TypeSpecificData, _terminalData, ResourceId);
         return Core.AsyncHelpers.CompletedTask;
     }
 
