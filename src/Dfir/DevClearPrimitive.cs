@@ -59,21 +59,21 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            PrimitiveGroup.Network,
-            /*NameID*/11,
-            "DevClear",
-            _staticResourceId,
-            /*Connector Pane MinTerminalCount*/5,
-            /*Connector Pane MaxTerminalCount*/3,
-            /*Connector Pane HiddenTerminalCount*/2,
-            /*Define Node MenuItemID*/4807,
-            /*DescriptionID*/7,
-            /*density*/0,
-            /*isConfigurable*/false,
-            _terminalData,
-            false,
-            true,
-            false);
+            primitiveGroup: PrimitiveGroup.Network,
+            tagValue: 11,
+            friendlyName: "DevClear",
+            resourceId: _staticResourceId,
+            stringResourceId: 5,
+            descriptionResourceId: 3,
+            iconResourceId: 2,
+            groupIcon32ResourceId: 4807,
+            groupIcon16ResourceId: 7,
+            maxInputHandleCount: 0,
+            hasErrorCase: false,
+            terminals: _terminalData,
+            isDynamic: false,
+            isInterruptible: true,
+            allowMultipleInstancesInReentrantClone: false);
 
         private DevClearPrimitive(Diagram diagram) : base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))
         {

@@ -87,21 +87,21 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            PrimitiveGroup.Network,
-            /*NameID*/24,
-            "Receive",
-            _staticResourceId,
-            /*Connector Pane MinTerminalCount*/9,
-            /*Connector Pane MaxTerminalCount*/5,
-            /*Connector Pane HiddenTerminalCount*/4,
-            /*Define Node MenuItemID*/4814,
-            /*DescriptionID*/14,
-            /*density*/0,
-            /*isConfigurable*/false,
-            _terminalData,
-            false,
-            true,
-            false);
+            primitiveGroup: PrimitiveGroup.Network,
+            tagValue: 24,
+            friendlyName: "Receive",
+            resourceId: _staticResourceId,
+            stringResourceId: 9,
+            descriptionResourceId: 5,
+            iconResourceId: 4,
+            groupIcon32ResourceId: 4814,
+            groupIcon16ResourceId: 14,
+            maxInputHandleCount: 0,
+            hasErrorCase: false,
+            terminals: _terminalData,
+            isDynamic: false,
+            isInterruptible: true,
+            allowMultipleInstancesInReentrantClone: false);
 
         private ReceivePrimitive(Diagram diagram) : base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))
         {

@@ -80,21 +80,21 @@ namespace NationalInstruments.Gpib.Dfir
         };
 
         private static readonly TypeSpecificPrimitiveData _primitiveData = new TypeSpecificPrimitiveData(
-            PrimitiveGroup.Network,
-            /*NameID*/27,
-            "Send",
-            _staticResourceId,
-            /*Connector Pane MinTerminalCount*/8,
-            /*Connector Pane MaxTerminalCount*/5,
-            /*Connector Pane HiddenTerminalCount*/3,
-            /*Define Node MenuItemID*/4822,
-            /*DescriptionID*/22,
-            /*density*/0,
-            /*isConfigurable*/false,
-            _terminalData,
-            false,
-            true,
-            false);
+            primitiveGroup: PrimitiveGroup.Network,
+            tagValue: 27,
+            friendlyName: "Send",
+            resourceId: _staticResourceId,
+            stringResourceId: 8,
+            descriptionResourceId: 5,
+            iconResourceId: 3,
+            groupIcon32ResourceId: 4822,
+            groupIcon16ResourceId: 22,
+            maxInputHandleCount: 0,
+            hasErrorCase: false,
+            terminals: _terminalData,
+            isDynamic: false,
+            isInterruptible: true,
+            allowMultipleInstancesInReentrantClone: false);
 
         private SendPrimitive(Diagram diagram) : base(diagram, PluginPrimitiveNode.GetTerminalInfo(_terminalData))
         {
