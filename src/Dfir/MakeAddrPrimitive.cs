@@ -108,7 +108,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"error out", 
-						Direction = Direction.Out,
+						Direction = Direction.Output,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Error
 					},
@@ -116,7 +116,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"packed address", 
-						Direction = Direction.Out,
+						Direction = Direction.Output,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Int16
 					},
@@ -125,7 +125,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"error in", 
-						Direction = Direction.In,
+						Direction = Direction.Input,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Error
 					},
@@ -133,7 +133,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"secondary address", 
-						Direction = Direction.In,
+						Direction = Direction.Input,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Int16
 					},
@@ -141,7 +141,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"primary address", 
-						Direction = Direction.In,
+						Direction = Direction.Input,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Int16
 				    }

@@ -108,7 +108,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"error out", 
-						Direction = Direction.Out,
+						Direction = Direction.Output,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Error
 					},
@@ -116,7 +116,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"status", 
-						Direction = Direction.Out,
+						Direction = Direction.Output,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.BooleanArray1D
 					},
@@ -125,7 +125,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"error in", 
-						Direction = Direction.In,
+						Direction = Direction.Input,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Error
 					},
@@ -133,7 +133,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"address", 
-						Direction = Direction.In,
+						Direction = Direction.Input,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Int16
 					},
@@ -141,7 +141,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"bus", 
-						Direction = Direction.In,
+						Direction = Direction.Input,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Int32
 				    }

@@ -93,7 +93,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"previous timeout", 
-						Direction = Direction.Out,
+						Direction = Direction.Output,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Int32
 					},
@@ -102,7 +102,7 @@ namespace NationalInstruments.Gpib.Dfir
 				new CommonPluginNodeTerminalInfo()
 					{
 						Name = @"new timeout (10000)", 
-						Direction = Direction.In,
+						Direction = Direction.Input,
 						Usage = TerminalUsage.RequiredCreatedWhenMissing, 
 						DataType = NITypes.Int32
 					}

@@ -3,7 +3,7 @@ using NationalInstruments.DataTypes;
 
 namespace NationalInstruments.CommonModel
 {
-    /// <summary>Direction of a terminal. The short and long names are the same direction.</summary>
+    /// <summary>Direction of a terminal.</summary>
     public enum Direction
     {
         /// <summary>Input.</summary>
@@ -11,12 +11,6 @@ namespace NationalInstruments.CommonModel
 
         /// <summary>Output.</summary>
         Output,
-
-        /// <summary>Input.</summary>
-        In = Input,
-
-        /// <summary>Output.</summary>
-        Out = Output,
     }
 
     /// <summary>How a plug-in primitive uses a terminal.</summary>
